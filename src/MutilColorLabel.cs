@@ -18,7 +18,7 @@ namespace AlvaLix.WinFormControl
         private Color highColor = Color.Red;
         private Color highColorOn = Color.Blue;
 		private int lineDistance = 5;
-        private Color drawColor = Color.Black;
+        private Color drawColor = Color.Red;
 		/// <summary>
 		/// Hit areas of highlighted pieces from the most recent paint. They are rebuilt in every
 		/// OnPaint and read by the mouse handlers.
@@ -221,6 +221,10 @@ namespace AlvaLix.WinFormControl
                             highStrRect.Add(new RectangleF(x, y, last.Width, y_));
                             x += last.Width;
                             sum += highString.Length;
+                            // At the start of the text the empty piece before this highlight goes, or
+                            // the loop below draws it again; after a cut one, the tail is drawn here.
+                            if (string.IsNullOrEmpty(lastLineStr)) sonString.RemoveAt(0);
+                            lastLineStr = string.Empty;
                         }
                         else
                         {
@@ -291,6 +295,8 @@ namespace AlvaLix.WinFormControl
 
                             x += last.Width;
                             sum += highString.Length;
+                            if (string.IsNullOrEmpty(lastLineStr)) sonString.RemoveAt(0);
+                            lastLineStr = string.Empty;
                         }
                         else
                         {

@@ -153,10 +153,9 @@ namespace AlvaLix.WinFormControl
                 if (index < 0 || index >= this.owner.Child.Count)
                     throw new ArgumentOutOfRangeException("index");
 
-                // The new node's Parent is set before it takes the slot. The node it replaces is
-                // left unchanged.
-                value.Parent = this.owner;
-                this.owner.Child[index] = value;
+                // The node in the slot leaves the tree and the new node takes its place.
+                this.owner.Child[index].Remove();
+                this.owner.Insert(index, value);
             }
 
         }

@@ -98,6 +98,10 @@ namespace AlvaLix.WinFormControl
                 if (this.imageIndex != value)
                 {
                     this.imageIndex = value;
+                    if (this.ImageIndexChanged != null)
+                    {
+                        this.ImageIndexChanged(this, EventArgs.Empty);
+                    }
                 }
             }
             get { return this.imageIndex; }
@@ -113,6 +117,10 @@ namespace AlvaLix.WinFormControl
                 if (this.selectedImageIndex != value)
                 {
                     this.selectedImageIndex = value;
+                    if (this.SelectedImageIndexChanged != null)
+                    {
+                        this.SelectedImageIndexChanged(this, EventArgs.Empty);
+                    }
                 }
             }
             get { return this.selectedImageIndex; }
@@ -239,7 +247,7 @@ namespace AlvaLix.WinFormControl
         /// <summary>
         /// 加载数据 
         /// </summary>
-        private void LoadControl()
+        internal void LoadControl()
         {
             // Node controls are not moved while the form is open in the designer.
             if (this.DesignMode)

@@ -632,9 +632,8 @@ namespace AlvaLix.WinFormControl
             }
             int nDataRange = Maxinum - Mininum - LargeChange;
             int nValidHeight = nMaxHeight - nHeight;
-            // This checks only the data range. nValidHeight is used as a divisor below without its
-            // own test.
-            if (nDataRange > 0)
+            // As for the arrows, both checks keep the divisor nValidHeight above zero.
+            if (nDataRange > 0 && nValidHeight > 0)
             {
                 if (moThumbTop + nDelta > nValidHeight)
                 {

@@ -114,6 +114,25 @@ namespace AlvaLix.WinFormControl.DataGridview
             inited = true;
             DataGridView.CellValueChanged += GridCellValueChanged;
             DataGridView.CurrentCellDirtyStateChanged += GridCurrentCellDirtyStateChanged;
+            // Mono's grid hands no mouse input to header cells, so there the cell takes it from
+            // the grid, in cell coordinates as the grid would give them.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                DataGridView.MouseMove += (sender, e) => OnMouseMove(ToCellMouseEventArgs(e));
+                DataGridView.MouseDown += (sender, e) => OnMouseDown(ToCellMouseEventArgs(e));
+                DataGridView.MouseUp += (sender, e) => OnMouseUp(ToCellMouseEventArgs(e));
+                DataGridView.MouseLeave += (sender, e) => OnMouseLeave(-1);
+                DataGridView.ColumnHeaderMouseClick += (sender, e) =>
+                {
+                    if (e.ColumnIndex == ColumnIndex)
+                        OnMouseClick(e);
+                };
+            }
+        }
+
+        private DataGridViewCellMouseEventArgs ToCellMouseEventArgs(MouseEventArgs e)
+        {
+            return new DataGridViewCellMouseEventArgs(ColumnIndex, -1, e.X - cellLocation.X, e.Y - cellLocation.Y, e);
         }
 
         private void GridCellValueChanged(object sender, DataGridViewCellEventArgs e)

@@ -10,6 +10,48 @@ using System.Linq;
 namespace AlvaLix.WinFormControl.PopupControl {
 
     /// <summary>
+    /// 表情项：文本、提示和图片，设计器通过 EmotionItemConverter 写出。
+    /// </summary>
+    [TypeConverter(typeof(EmotionItemConverter))]
+    public class EmotionItem {
+
+        private string text;
+        private string toolTip;
+        private Image image;
+
+        public EmotionItem() {
+        }
+
+        public EmotionItem(string text) {
+            this.text = text;
+        }
+
+        public EmotionItem(string text, Image image) : this(text) {
+            this.image = image;
+        }
+
+        public EmotionItem(string text, string toolTip, Image image) : this(text, image) {
+            this.toolTip = toolTip;
+        }
+
+        public string Text {
+            get { return this.text; }
+            set { this.text = value; }
+        }
+
+        public string ToolTip {
+            get { return this.toolTip; }
+            set { this.toolTip = value; }
+        }
+
+        public Image Image {
+            get { return this.image; }
+            set { this.image = value; }
+        }
+    }
+
+
+    /// <summary>
     /// Lets the Windows Forms designer write an EmotionItem into generated code as a constructor
     /// call instead of a resource blob.
     /// </summary>
