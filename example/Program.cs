@@ -34,12 +34,12 @@ namespace AlvaLix.Example
             ButtonExt buttonExt = Add(new ButtonExt { TextVisible = true }, 10, 10);
             buttonExt.Texts = "确定";
             buttonExt.ButtonClick += (s, e) => Console.WriteLine("ButtonClick");
-            Add(new PictureButton { Image = Resources.message_box, Size = new Size(40, 34) }, 110, 10);
-            Add(new NumberTextBox { Width = 100 }, 160, 15);
-            Add(new TelNumUserControl { Text = "010-12345678" }, 270, 15);
-            AdjHeightTextBox adjHeightTextBox = Add(new AdjHeightTextBox { Width = 120 }, 480, 10);
+            Add(new PictureButton { Image = Resources.message_box, Size = new Size(40, 34) }, 125, 10);
+            Add(new NumberTextBox { Width = 100 }, 175, 15);
+            Add(new TelNumUserControl { Text = "010-12345678" }, 285, 15);
+            AdjHeightTextBox adjHeightTextBox = Add(new AdjHeightTextBox { Width = 120 }, 545, 10);
             adjHeightTextBox.Size_AdjustableHeight = 34;
-            Add(new LinkLabelEx { Text = "链接 LinkLabelEx", AutoSize = true }, 620, 18);
+            Add(new LinkLabelEx { Text = "链接 LinkLabelEx", AutoSize = true }, 675, 18);
 
             ListBoxEx listBox = Add(new ListBoxEx { Size = new Size(150, 200) }, 10, 60);
             foreach (EmotionFileItem item in EmotionFileManager.FileItems)
