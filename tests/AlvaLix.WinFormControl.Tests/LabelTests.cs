@@ -118,6 +118,14 @@ namespace AlvaLix.WinFormControl.Tests
             // The second "AB" ends the text, so it stands on a wrapped line.
             Assert.True(Reddish(bitmap, lineHeight + label.LineDistance) > 0);
 
+            // A highlight that starts a wrapped line is drawn there once, and not again below.
+            MutilColorLabel wrapped = new MutilColorLabel { Width = 80, HighString = "AB" };
+            wrapped.Text = "xxxxxxxxxxxAB yyyyyyyyyyyyy zz";
+            Ui.Paint(wrapped);
+            Bitmap lines = Ui.Paint(wrapped);
+            Assert.True(Reddish(lines, 0) > 0);
+            Assert.Equal(0, Reddish(lines, 2 * (lineHeight + wrapped.LineDistance)));
+
             Ui.Call(label, "OnMouseMove", Ui.Mouse(2, lineHeight / 2, MouseButtons.None));
             Bitmap hovered = Ui.Paint(label);
             Assert.Equal(0, Reddish(hovered, 0));

@@ -32,11 +32,15 @@ namespace AlvaLix.WinFormControl.Tests
 
         /// <summary>
         /// A (B (D), C) and E, built before the tree is shown, with 20 px rows and a red image,
-        /// blue when selected.
+        /// blue when selected; in the given form, if any, before the nodes.
         /// </summary>
-        static TreeViewEx NewTree(out Dictionary<string, TreeNodeEx> nodes)
+        static TreeViewEx NewTree(out Dictionary<string, TreeNodeEx> nodes, Form form = null)
         {
             TreeViewEx tree = new TreeViewEx { ItemHeight = 20, ImageList = new ImageList() };
+            if (form != null)
+            {
+                form.Controls.Add(tree);
+            }
             tree.ImageList.Images.Add(Solid(Color.Red));
             tree.ImageList.Images.Add(Solid(Color.Blue));
             tree.SelectedImageIndex = 1;
@@ -73,14 +77,17 @@ namespace AlvaLix.WinFormControl.Tests
         public void TreeViewEx_ShowsRowsByLevelAndExpandsAndCollapses()
         {
             Dictionary<string, TreeNodeEx> n;
-            TreeViewEx tree = NewTree(out n);
+            // As a caller's form does: the rows are added while the form is not shown yet.
+            Form form = new Form();
+            TreeViewEx tree = NewTree(out n, form);
             List<string> events = new List<string>();
             tree.BeforeExpand += (s, e) => events.Add((s == tree) + " BeforeExpand " + e.Node.Text);
             tree.AfterExpand += (s, e) => events.Add((s == tree) + " AfterExpand " + e.Node.Text);
             tree.BeforeCollapse += (s, e) => events.Add((s == tree) + " BeforeCollapse " + e.Node.Text);
             tree.AfterCollapse += (s, e) => events.Add((s == tree) + " AfterCollapse " + e.Node.Text);
-            using (Ui.Show(tree))
+            using (form)
             {
+                form.Show();
                 Assert.Equal("A@0+0 E@20+0", Rows(tree));
                 Assert.Equal(5, tree.Controls.Count);
 
