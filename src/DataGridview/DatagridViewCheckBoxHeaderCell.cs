@@ -115,9 +115,11 @@ namespace AlvaLix.WinFormControl.DataGridview
             DataGridView.CellValueChanged += GridCellValueChanged;
             DataGridView.CurrentCellDirtyStateChanged += GridCurrentCellDirtyStateChanged;
             // Mono's grid hands no mouse input to header cells, so there the cell takes it from
-            // the grid, in cell coordinates as the grid would give them.
+            // the grid, in cell coordinates as the grid would give them; and a click on a row's
+            // check box there reports no dirty cell, so the edit is committed on the click.
             if (Type.GetType("Mono.Runtime") != null)
             {
+                DataGridView.CellContentClick += GridCurrentCellDirtyStateChanged;
                 DataGridView.MouseMove += (sender, e) => OnMouseMove(ToCellMouseEventArgs(e));
                 DataGridView.MouseDown += (sender, e) => OnMouseDown(ToCellMouseEventArgs(e));
                 DataGridView.MouseUp += (sender, e) => OnMouseUp(ToCellMouseEventArgs(e));

@@ -21,9 +21,9 @@ namespace AlvaLix.WinFormControl.Tests
             return grid;
         }
 
-        static Point BoxCentre(DataGridView grid)
+        static Point BoxCentre(DataGridView grid, int row = -1)
         {
-            Rectangle cell = grid.GetCellDisplayRectangle(0, -1, false);
+            Rectangle cell = grid.GetCellDisplayRectangle(0, row, false);
             return new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2);
         }
 
@@ -57,7 +57,8 @@ namespace AlvaLix.WinFormControl.Tests
                 Assert.Equal(new[] { true }, clicked);
                 Assert.True(header.Checked);
 
-                grid.Rows[1].Cells[0].Value = false;
+                Click(grid, BoxCentre(grid, 1));
+                Assert.Equal(new[] { true, false, true }, Rows(grid));
                 Assert.True(header.CheckBoxState.IsExactMixed());
                 grid.Rows[0].Cells[0].Value = false;
                 grid.Rows[2].Cells[0].Value = false;
