@@ -221,8 +221,9 @@ namespace AlvaLix.WinFormControl
                             highStrRect.Add(new RectangleF(x, y, last.Width, y_));
                             x += last.Width;
                             sum += highString.Length;
-                            // At the start of the text the empty piece before this highlight goes, or
-                            // the loop below draws it again; after a cut one, the tail is drawn here.
+                            // At the start of the text the empty piece split off before this highlight
+                            // is dropped, or the loop below draws the highlight again. A highlight cut
+                            // at the end of the line above is drawn whole here, so no tail is left.
                             if (string.IsNullOrEmpty(lastLineStr)) sonString.RemoveAt(0);
                             lastLineStr = string.Empty;
                         }
