@@ -242,8 +242,10 @@ namespace AlvaLix.WinFormControl
         public void Clear()
         {
             TreeViewEx tree = this.TreeView;
-            List<TreeNodeEx> removed = new List<TreeNodeEx>();
-            this.CollectDescendants(removed);
+            if (tree != null)
+            {
+                this.RemoveDescendants(tree);
+            }
             foreach (TreeNodeEx tn in this.Child)
             {
                 tn.parentNode = null;
@@ -251,12 +253,6 @@ namespace AlvaLix.WinFormControl
             this.Child.Clear();
             if (tree != null)
             {
-                foreach (TreeNodeEx tn in removed)
-                {
-                    tn.isRelationDelete = true;
-                    tree.Controls.Remove(tn);
-                    tn.isRelationDelete = false;
-                }
                 tree.LoadControl();
             }
         }
@@ -275,14 +271,8 @@ namespace AlvaLix.WinFormControl
             this.parentNode = null;
             if (tree != null)
             {
-                List<TreeNodeEx> descendants = new List<TreeNodeEx>();
-                this.CollectDescendants(descendants);
-                foreach (TreeNodeEx tn in descendants)
-                {
-                    tn.isRelationDelete = true;
-                    tree.Controls.Remove(tn);
-                    tn.isRelationDelete = false;
-                }
+                this.RemoveDescendants(tree);
+                // The node itself leaves last and alone makes the tree lay out, when it was shown.
                 tree.Controls.Remove(this);
             }
         }
@@ -397,6 +387,21 @@ namespace AlvaLix.WinFormControl
                     }
                 }
                 return true;
+            }
+        }
+
+        /// <summary>
+        /// Takes every descendant off the tree without a layout for each.
+        /// </summary>
+        private void RemoveDescendants(TreeViewEx tree)
+        {
+            List<TreeNodeEx> descendants = new List<TreeNodeEx>();
+            this.CollectDescendants(descendants);
+            foreach (TreeNodeEx tn in descendants)
+            {
+                tn.isRelationDelete = true;
+                tree.Controls.Remove(tn);
+                tn.isRelationDelete = false;
             }
         }
 
