@@ -50,6 +50,11 @@ namespace AlvaLix.WinFormControl
             set
             {
                 this.items = value;
+                // The old rows are disposed, which also takes them off the panel.
+                for (int i = this.panel1.Controls.Count - 1; i >= 0; i--)
+                {
+                    this.panel1.Controls[i].Dispose();
+                }
                 this.panel1.Controls.Clear();
                 this.panel1.AutoScroll = true;
                 this.panel1.HorizontalScroll.Enabled = false;
@@ -139,7 +144,10 @@ namespace AlvaLix.WinFormControl
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            e.Graphics.DrawRectangle(new Pen(new SolidBrush(BORDER_COLOR), 1.5f), 0, 0, this.Width - 1, Height - 1);  //绘制外侧边框
+            using (Pen pen = new Pen(BORDER_COLOR, 1.5f))
+            {
+                e.Graphics.DrawRectangle(pen, 0, 0, this.Width - 1, Height - 1);  //绘制外侧边框
+            }
         }
         /// <summary>
         /// The sender is the clicked row control, so listeners can tell which row was hit.

@@ -38,9 +38,9 @@ namespace AlvaLix.WinFormControl
         /// </summary>
         public bool IsSynchronized
         {
-            // Reports itself as synchronized. Callers that lock should use SyncRoot, which is the
-            // owner's child list.
-            get { return true; }
+            // Not synchronized: callers that share the tree between threads lock SyncRoot, which is
+            // the owner's child list.
+            get { return false; }
         }
         /// <summary>
         /// SyncRoot

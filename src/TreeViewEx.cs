@@ -378,7 +378,7 @@ namespace AlvaLix.WinFormControl
             {
                 case 1:
                     tn = node1.ParentNode;
-                    while (tn.Level < node2.Level)
+                    while (tn.Level > node2.Level)
                     {
                         tn = tn.ParentNode;
                     }
@@ -389,7 +389,7 @@ namespace AlvaLix.WinFormControl
                     break;
                 case -1:
                     tn = node2.ParentNode;
-                    while (tn.Level < node1.Level)
+                    while (tn.Level > node1.Level)
                     {
                         tn = tn.ParentNode;
                     }

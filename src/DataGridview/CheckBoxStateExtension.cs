@@ -34,7 +34,7 @@ namespace AlvaLix.WinFormControl.DataGridview
 
         public static CheckBoxState SetUnchecked( this CheckBoxState state, bool value ) { return SetQuotient( state, value, 0, 1 ); }
         public static CheckBoxState SetChecked( this CheckBoxState state, bool value ) { return SetQuotient( state, value, 1, 0 ); }
-        public static CheckBoxState SetMixed( this CheckBoxState state, bool value ) { return SetQuotient( state, value, 2, 2 ); }
+        public static CheckBoxState SetMixed( this CheckBoxState state, bool value ) { return SetQuotient( state, value, 2, 0 ); }
 
         #endregion
 

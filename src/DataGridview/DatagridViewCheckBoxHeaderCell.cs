@@ -159,12 +159,13 @@ namespace AlvaLix.WinFormControl.DataGridview
             if (checkBox == null)
                 return;
 
-            // Every row's value in this column is cast to bool, so a null or non-bool value
-            // throws. For example, 3 ticked out of 5 rows gives the mixed state.
-            var count = DataGridView.Rows.Cast<DataGridViewRow>().Count(row => (bool)row.Cells[ColumnIndex].Value);
+            // The new-row placeholder is no row of data, and only a value of true counts as ticked,
+            // not one never set. For example, 3 ticked out of 5 rows gives the mixed state.
+            var rows = DataGridView.Rows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow).ToList();
+            var count = rows.Count(row => true.Equals(row.Cells[ColumnIndex].Value));
             if (count == 0)
                 CheckBoxState = CheckBoxState.SetUnchecked(true);
-            else if (count < DataGridView.RowCount)
+            else if (count < rows.Count)
                 CheckBoxState = CheckBoxState.SetMixed(true);
             else
                 CheckBoxState = CheckBoxState.SetChecked(true);

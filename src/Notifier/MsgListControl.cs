@@ -52,9 +52,9 @@ namespace AlvaLix.WinFormControl.Notifier
             // The control must already be hosted in a form, or FindForm returns null.
             Form parentForm = FindForm();
             parentForm.Size = new Size(parentForm.Width, parentForm.Height + item.Height);//使所在窗口变长，适应增加的消息数量
-            // Pins the window's bottom-right corner to the working area's width and height. For
-            // example, a 1920x1040 area and a 300x200 window give (1620, 840).
-            parentForm.Location = new Point(screenRect.Width - parentForm.Width, screenRect.Height - parentForm.Height);
+            // Pins the window's bottom-right corner to the working area's. For example, a 1920x1040
+            // area at (0, 0) and a 300x200 window give (1620, 840).
+            parentForm.Location = new Point(screenRect.Right - parentForm.Width, screenRect.Bottom - parentForm.Height);
         }
         private void item_MouseLeave(object sender, EventArgs e)
         {
@@ -95,7 +95,8 @@ namespace AlvaLix.WinFormControl.Notifier
             Form parentForm = FindForm();
             // Shrinks by exactly the height that AddMsgItem added for this item.
             parentForm.Size = new Size(parentForm.Width, parentForm.Height - item.Height);
-            parentForm.Location = new Point(screenRect.Width - parentForm.Width, screenRect.Height - parentForm.Height);
+            parentForm.Location = new Point(screenRect.Right - parentForm.Width, screenRect.Bottom - parentForm.Height);
+            item.Dispose();
         }
         /// <summary>
         /// 移除所有的消息
@@ -104,6 +105,10 @@ namespace AlvaLix.WinFormControl.Notifier
         {
             // Unlike RemoveMsgItem, this neither raises OnMsgItemCountChanged nor resizes the
             // window before closing it.
+            for (int i = Controls.Count - 1; i >= 0; i--)
+            {
+                Controls[i].Dispose();
+            }
             Controls.Clear();
             msgItems.Clear();
             this.FindForm().Close();

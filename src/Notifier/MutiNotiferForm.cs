@@ -125,7 +125,7 @@ namespace AlvaLix.WinFormControl.Notifier {
         /// taskbar; e.g. a 1920×1040 working area and a 232×82 form give (1688, 958).
         /// </summary>
         void MutiNotiferForm_Shown(object sender, EventArgs e) {
-            this.Location = new System.Drawing.Point(Screen.PrimaryScreen.WorkingArea.Width - this.Width, Screen.PrimaryScreen.WorkingArea.Height - this.Height);
+            this.Location = new System.Drawing.Point(Screen.PrimaryScreen.WorkingArea.Right - this.Width, Screen.PrimaryScreen.WorkingArea.Bottom - this.Height);
         }
 
         public void AddMessage(Image img, string msg, int count) {

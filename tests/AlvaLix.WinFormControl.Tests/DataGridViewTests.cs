@@ -75,6 +75,23 @@ namespace AlvaLix.WinFormControl.Tests
         }
 
         [Fact]
+        public void CheckBoxHeader_CountsRowsWithoutValueAsClearAndSkipsTheNewRow()
+        {
+            DatagridViewCheckBoxHeaderCell header = new DatagridViewCheckBoxHeaderCell();
+            DataGridView grid = new DataGridView { Size = new Size(300, 200) };
+            grid.Columns.Add(new DataGridViewCheckBoxColumn { HeaderCell = header, Width = 60 });
+            grid.Rows.Add(false);
+            grid.Rows.Add();
+            using (Ui.Show(grid))
+            {
+                Click(grid, BoxCentre(grid, 0));
+                Assert.True(header.CheckBoxState.IsExactMixed());
+                Click(grid, BoxCentre(grid, 1));
+                Assert.True(header.CheckBoxState.IsExactChecked());
+            }
+        }
+
+        [Fact]
         public void CheckBoxHeader_LooksHotAndPressedOnlyOverTheBox()
         {
             DatagridViewCheckBoxHeaderCell header = new DatagridViewCheckBoxHeaderCell();

@@ -72,9 +72,12 @@ namespace AlvaLix.WinFormControl.Tests
             dropdown.Items = Numbers(5);
             Control panel = dropdown.Controls[0];
             Assert.False(((ScrollableControl)panel).AutoScroll);
-            Assert.All(Rows(dropdown), row => Assert.Equal(panel.Width, row.Width));
+            ComboBoxItem[] rows = Rows(dropdown);
+            Assert.All(rows, row => Assert.Equal(panel.Width, row.Width));
 
+            // A new list disposes the rows of the old one.
             dropdown.Items = null;
+            Assert.All(rows, row => Assert.True(row.IsDisposed));
             Assert.Empty(Rows(dropdown));
             Assert.Equal(5, dropdown.Height);
         }

@@ -36,7 +36,7 @@ namespace AlvaLix.WinFormControl.Tests
         static void AssertPinned(Form form)
         {
             Rectangle area = Screen.PrimaryScreen.WorkingArea;
-            Assert.Equal(new Point(area.Width - form.Width, area.Height - form.Height), form.Location);
+            Assert.Equal(new Point(area.Right - form.Width, area.Bottom - form.Height), form.Location);
         }
 
         [Fact]
