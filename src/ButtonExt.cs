@@ -26,6 +26,10 @@ namespace AlvaLix.WinFormControl
 
         private Image mouseEnterImg = Resource.Properties.Resources.buttonBg_mouseOn;
         /// <summary>
+        /// The two images the button made from the resources: only these are its own to dispose.
+        /// </summary>
+        private readonly Image[] resourceImages;
+        /// <summary>
         /// 鼠标在按钮上方时的按钮图片
         /// </summary>
         public Image MouseEnterImg
@@ -95,6 +99,7 @@ namespace AlvaLix.WinFormControl
         public ButtonExt()
         {
             InitializeComponent();
+            this.resourceImages = new Image[] { mouseLeaveImg, mouseEnterImg };
             // Replaces the designer's background with the mouse-leave image so both start in step.
             this.BackgroundImage = mouseLeaveImg == null ? null : mouseLeaveImg;
             // Clicks on the caption would otherwise be swallowed by the label and never reach
@@ -146,14 +151,14 @@ namespace AlvaLix.WinFormControl
             {
                 components.Dispose();
             }
-            // The hover images are disposed on every call, including when disposing is false.
-            if (this.mouseEnterImg != null)
+            // Only the button's own resource images are disposed, and only on Dispose(); images a
+            // caller assigned stay the caller's.
+            if (disposing)
             {
-                this.mouseEnterImg.Dispose();
-            }
-            if (this.mouseLeaveImg != null)
-            {
-                this.mouseLeaveImg.Dispose();
+                foreach (Image image in this.resourceImages)
+                {
+                    image.Dispose();
+                }
             }
             base.Dispose(disposing);
         }

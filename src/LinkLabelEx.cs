@@ -104,9 +104,10 @@ namespace AlvaLix.WinFormControl
                         else
                         {
                             // Measured with the same flags as the drawn text, so the line is only
-                            // as long as the text.
+                            // as long as the text, and lies under the vertically centred text.
                             Size size = TextRenderer.MeasureText(e.Graphics, this.Text, this.Font, this.ClientSize, formatFlags);
-                            e.Graphics.DrawLine(pen, new Point(0, size.Height - 1), new Point(size.Width, size.Height - 1));
+                            int y = (this.ClientSize.Height - size.Height) / 2 + size.Height - 1;
+                            e.Graphics.DrawLine(pen, new Point(0, y), new Point(size.Width, y));
                         }
                     }
                 }

@@ -360,6 +360,7 @@ namespace AlvaLix.WinFormControl
 
             sb.Dispose();
 			highBrush.Dispose();
+            sf.Dispose();
         }
 
         protected override void OnMouseMove(MouseEventArgs e)

@@ -97,9 +97,8 @@ namespace AlvaLix.WinFormControl
             }
             set
             {
-                // The cached value changes only when Text is read or assigned, so this compares
-                // against the last value read or set, not what is typed now.
-                if (telephoneNumber == value) return;
+                // Compares against what the boxes hold now, typed edits included.
+                if (this.Text == value) return;
                 telephoneNumber = value;
                 SetAreaCodeAndNumber();
             }
@@ -132,8 +131,8 @@ namespace AlvaLix.WinFormControl
         /// </summary>
         private void SetAreaCodeAndNumber()
         {
-            // An empty value leaves both boxes unchanged.
-            if (telephoneNumber.Length > 0)
+            // An empty value clears both boxes.
+            if (telephoneNumber != null)
             {
                 int index = telephoneNumber.IndexOf("-");
                 // Only the first dash splits: "010-1234-5678" gives "010" and "1234-5678". No

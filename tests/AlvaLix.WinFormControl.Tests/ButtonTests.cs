@@ -32,6 +32,13 @@ namespace AlvaLix.WinFormControl.Tests
 
             button.PerformClick();
             Assert.Same(button, sender);
+
+            // An image the caller shares between buttons outlives the one disposed.
+            Bitmap shared = new Bitmap(8, 8);
+            ButtonExt other = new ButtonExt { MouseEnterImg = shared };
+            button.MouseEnterImg = shared;
+            button.Dispose();
+            Assert.Equal(8, shared.Width);
         }
 
         [Fact]

@@ -43,10 +43,10 @@ namespace AlvaLix.WinFormControl.Tests
         /// Rows that hold a run of ten link-coloured pixels from the left edge, which text alone
         /// does not draw.
         /// </summary>
-        static int LineRows(Bitmap bitmap)
+        static int LineRows(Bitmap bitmap, int fromY = 0)
         {
             int rows = 0;
-            for (int y = 0; y < bitmap.Height; y++)
+            for (int y = fromY; y < bitmap.Height; y++)
             {
                 int x = 0;
                 while (x < 10 && Ui.Same(LinkColor, bitmap.GetPixel(x, y)))
@@ -64,10 +64,13 @@ namespace AlvaLix.WinFormControl.Tests
         [Fact]
         public void LinkLabelEx_DrawsNoUnderlineWhenDisabledOrTurnedOff()
         {
-            LinkLabelEx link = new LinkLabelEx { Text = "link", AutoSize = false, Size = new Size(80, 20) };
+            LinkLabelEx link = new LinkLabelEx { Text = "link", AutoSize = false, Size = new Size(80, 60) };
             Ui.Call(link, "OnMouseEnter", EventArgs.Empty);
-            // Without AutoSize the line is only as long as the text.
-            Assert.True(LineRows(Ui.Paint(link)) > 0);
+            // Without AutoSize the line is only as long as the text, and lies under the text,
+            // which is centred in the label's height.
+            Bitmap hovered = Ui.Paint(link);
+            Assert.True(LineRows(hovered, 30) > 0);
+            Assert.Equal(LineRows(hovered), LineRows(hovered, 30));
 
             link.ShowUnderline = false;
             Assert.Equal(0, LineRows(Ui.Paint(link)));

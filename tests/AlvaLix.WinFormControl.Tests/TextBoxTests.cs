@@ -45,9 +45,11 @@ namespace AlvaLix.WinFormControl.Tests
             tel.Text = "88886666";
             Assert.Equal("88886666", Part(tel, "numberTextBox").Text);
 
-            // An empty value leaves both boxes as they were.
+            // An empty value clears both boxes.
+            tel.Text = "010-1234";
             tel.Text = "";
-            Assert.Equal("88886666", Part(tel, "numberTextBox").Text);
+            Assert.Equal("", Part(tel, "areaCodeTextBox").Text);
+            Assert.Equal("", Part(tel, "numberTextBox").Text);
         }
 
         /// <summary>
@@ -87,9 +89,14 @@ namespace AlvaLix.WinFormControl.Tests
             Panel other = new Panel { Size = new Size(200, 100) };
             AdjHeightTextBox anchored = new AdjHeightTextBox { Top = 10, Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left };
             other.Controls.Add(anchored);
-            float before = anchored.Font.Size;
+            int height = anchored.Height;
+            float largest = 0;
+            anchored.FontChanged += (s, e) => largest = System.Math.Max(largest, anchored.Font.Size);
+            // The box keeps its Top and its gap to the bottom, so it grows by what the parent grows,
+            // and takes no larger font on the way.
             other.Height = 150;
-            Assert.True(anchored.Font.Size > before);
+            Assert.Equal(FontSizeFor(height + 50, anchored.Font), anchored.Font.Size, 3);
+            Assert.Equal(anchored.Font.Size, largest, 3);
         }
 
         [Fact]

@@ -17,6 +17,7 @@ namespace AlvaLix.Common.Textbox
         private int ciPreDockHeight;		// what the original height was before being Dock = Left, Right or Fill etc.
         private int ciOrigDistanceToBottom;	// remembers the distance until the the Parent's bottom that this TextBox was originally placed
         private bool IsMultiLine;	//	set true on the Multiline method
+        private Control ciParent;	//	the parent whose resizes this TextBox follows
         private System.ComponentModel.Container components = null;
 
         protected override void Dispose(bool disposing)
@@ -77,9 +78,10 @@ namespace AlvaLix.Common.Textbox
             //
             //	Put that font size into the Font object to return.
             //
-            FontToReturn = new Font(FontToReturn.FontFamily, fPixelFontSize, FontToReturn.Style, GraphicsUnit.Pixel);
+            Font SizedFont = new Font(FontToReturn.FontFamily, fPixelFontSize, FontToReturn.Style, GraphicsUnit.Pixel);
+            FontToReturn.Dispose();
 
-            return FontToReturn;
+            return SizedFont;
         }
 
         /// <summary>
@@ -176,6 +178,10 @@ namespace AlvaLix.Common.Textbox
 
         protected override void OnParentChanged(EventArgs e)
         {
+            // A parent this TextBox has left no longer resizes it.
+            if (ciParent != null)
+                ciParent.ClientSizeChanged -= new EventHandler(Parent_ClientSizeChanged);
+            ciParent = this.Parent;
             if (DoDefault())
             {
                 base.OnParentChanged(e);
@@ -195,7 +201,9 @@ namespace AlvaLix.Common.Textbox
                 return;
             }
             if ((this.Dock & DockStyle.Left) == DockStyle.Left || (this.Dock & DockStyle.Right) == DockStyle.Right || (this.Dock & DockStyle.Fill) == DockStyle.Fill || (this.Anchor & AnchorStyles.Bottom) == AnchorStyles.Bottom)
-                this.Font = GetFontForTextBoxHeight(Parent.ClientSize.Height, this.Font);	//	do this every time OnSizeChanged happens, even for the designer
+                // Docked, the TextBox takes the parent's height; anchored to the bottom, its own height
+                // between its Top and the recorded gap to the parent's bottom.
+                this.Font = GetFontForTextBoxHeight(this.Dock == DockStyle.None ? Parent.ClientSize.Height - ciOrigDistanceToBottom - Top : Parent.ClientSize.Height, this.Font);	//	do this every time OnSizeChanged happens, even for the designer
         }
 
         protected override void OnSizeChanged(EventArgs e)
@@ -219,9 +227,9 @@ namespace AlvaLix.Common.Textbox
                 default:
                     if ((this.Anchor & AnchorStyles.Bottom) == AnchorStyles.Bottom)
                     {
-                        // Parent client height minus the recorded gap: client height 300 and gap
-                        // 40 pass 260 to the font sizing.
-                        iHeight = Parent.ClientSize.Height - ciOrigDistanceToBottom;
+                        // Parent client height minus the recorded gap and Top: client height 300,
+                        // gap 40 and Top 100 pass 160 to the font sizing.
+                        iHeight = Parent.ClientSize.Height - ciOrigDistanceToBottom - Top;
                         this.Font = GetFontForTextBoxHeight(iHeight, this.Font);	//	do this every time OnSizeChanged happens, even for the designer
                     }
                     break;
