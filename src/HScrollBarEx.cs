@@ -35,6 +35,10 @@ namespace AlvaLix.WinFormControl
 			set{rightArrowImage=value;}
 		}
 		System.Drawing.Image thumbImage = global::AlvaLix.Resource.Properties.Resources.HScroll_Middle;//滑块
+		/// <summary>
+		/// The three images the bar made from the resources: only these are its own to dispose.
+		/// </summary>
+		readonly Image[] resourceImages;
 		
 		/// <summary>
 		/// 滑块图片
@@ -76,7 +80,7 @@ namespace AlvaLix.WinFormControl
 		public int Mininum
 		{
 			get{return minimun;}
-			set{minimun=value;Invalidate();}
+			set{minimun=value;Value=this.value;}
 		}
 
 		int maximun=100;
@@ -87,7 +91,7 @@ namespace AlvaLix.WinFormControl
 		public int Maxinum
 		{
 			get{return maximun;}
-			set{maximun=value;Invalidate();}
+			set{maximun=value;Value=this.value;}
 		}
 		int largeChange=1;
 		/// <summary>
@@ -97,7 +101,7 @@ namespace AlvaLix.WinFormControl
 		public int LargeChange
 		{
 			get{return largeChange;}
-			set{largeChange=value;Invalidate();}
+			set{largeChange=value;Value=this.value;}
 		}
 		int smallChange=1;
 		/// <summary>
@@ -120,10 +124,11 @@ namespace AlvaLix.WinFormControl
 			get{return value;}
 			set
 			{
-				// The value is stored without clamping and raises no ValueChange. Only the thumb
-				// offset is recomputed. Example: Width 200 and 16 px arrows give a 168 px track
-				// and a 14 px thumb, so cal is 154. With Maxinum 100 and LargeChange 1, calsrcl is
-				// 99, and Value 50 puts the thumb at 50/99*154, about 77.
+				// The value is stored as given and counted from Mininum; the thumb offset is kept
+				// on the track, and ValueChange follows a new value. Example: Width 200 and 16 px
+				// arrows give a 168 px track and a 14 px thumb, so cal is 154. With Maxinum 100 and
+				// LargeChange 1, calsrcl is 99, and Value 50 puts the thumb at 50/99*154, about 77.
+				bool changed=this.value!=value;
 				this.value=value;
 				/*---------------计算滑块位置----------------*/
 				int tmpsize=this.Width-leftArrowImage.Width-rightArrowImage.Width;//滑块活动区域高度
@@ -153,11 +158,15 @@ namespace AlvaLix.WinFormControl
 				// dividing by zero.
 				if(calsrcl!=0)
 				{
-					tmpscrtop=(float)this.value/(float)calsrcl;
+					tmpscrtop=(float)(this.value-Mininum)/(float)calsrcl;
 				}
 				float tmpscrtop1=(float)(tmpscrtop*cal);
-				this.moThumbTop=(int)tmpscrtop1;
+				this.moThumbTop=Math.Max(0,Math.Min((int)tmpscrtop1,cal));
 				Invalidate();
+				if(changed && ValueChange!=null)
+				{
+					ValueChange(this,new EventArgs());
+				}
 			}
 		}
 		#endregion
@@ -192,6 +201,7 @@ namespace AlvaLix.WinFormControl
 		public HScrollBarEx()
 		{
 			InitializeComponent();
+			this.resourceImages=new Image[]{leftArrowImage,rightArrowImage,thumbImage};
 			this.MouseDown+=new MouseEventHandler(this.HScrollBarEx_MouseDown);
 			this.MouseUp+=new MouseEventHandler(this.HScrollBarEx_MouseUp);
 			this.MouseMove+=new MouseEventHandler(this.HScrollBarEx_MouseMove);
@@ -207,6 +217,11 @@ namespace AlvaLix.WinFormControl
 			// Keeps room for both arrows and one thumb, using the thumb width at construction
 			// time.
 			this.MinimumSize=new Size(leftArrowImage.Width+rightArrowImage.Width+this.GetThumbWidth(),leftArrowImage.Height);
+		}
+		protected override void OnSizeChanged(EventArgs e)
+		{
+			base.OnSizeChanged(e);
+			Value=this.value;
 		}
 		/// <summary>
 		/// 获取滑块宽度
@@ -254,6 +269,8 @@ namespace AlvaLix.WinFormControl
 				this.Width-rightArrowImage.Width-1,0);
 			
 			g.DrawLine(penclientborder,leftArrowImage.Width,Height-1,Width-rightArrowImage.Width-1,Height-1);
+			brushClientBg.Dispose();
+			penclientborder.Dispose();
 			
 			
 			
@@ -374,7 +391,7 @@ namespace AlvaLix.WinFormControl
 					}
 					float tmpscrtop=(float)moThumbTop/(float)tmpsize1;
 
-					float tmpscrtop1=(float)(tmpscrtop*(Maxinum-LargeChange));
+					float tmpscrtop1=(float)(Mininum+tmpscrtop*(Maxinum-Mininum-LargeChange));
 					this.value=(int)tmpscrtop1;
 					// ValueChange is always raised before Scroll, once per step.
 					if(ValueChange!=null)
@@ -406,7 +423,7 @@ namespace AlvaLix.WinFormControl
 					}
 					float tmpscrtop=(float)moThumbTop/(float)calthumbwidth;
 
-					float tmpscrtop1=(float)(tmpscrtop*(Maxinum-LargeChange));
+					float tmpscrtop1=(float)(Mininum+tmpscrtop*(Maxinum-Mininum-LargeChange));
 					this.value=(int)tmpscrtop1;
 					if(ValueChange!=null)
 					{
@@ -449,13 +466,13 @@ namespace AlvaLix.WinFormControl
 			{
 				MoveThumb(e.X);
 			}
-			// Both events fire on every mouse move, with or without a drag, so handlers must
-			// tolerate repeats with an unchanged Value.
-			if(ValueChange!=null)
+			// Both events fire on every mouse move of a drag, so handlers must tolerate
+			// repeats with an unchanged Value.
+			if(moThumbDragging && ValueChange!=null)
 			{
 				ValueChange(this,new EventArgs());
 			}
-			if(Scroll!=null)
+			if(moThumbDragging && Scroll!=null)
 			{
 				Scroll(this,new EventArgs());
 			}
@@ -505,7 +522,7 @@ namespace AlvaLix.WinFormControl
 					moThumbTop=y-(leftArrowImage.Width+tmpnClickPoint);
 				}
 				float tmpscrtop=(float)moThumbTop/(float)tmpsize1;
-				float tmpscrtop1=(float)(tmpscrtop*(Maxinum-this.LargeChange));
+				float tmpscrtop1=(float)(Mininum+tmpscrtop*(Maxinum-Mininum-this.LargeChange));
 				this.value=(int)tmpscrtop1;
 				// Pending window messages are processed here, in the middle of the drag, before
 				// the repaint is requested.
@@ -558,7 +575,7 @@ namespace AlvaLix.WinFormControl
 					moThumbTop+=iScrollTotal;
 				}
 				float tmpscrtop=(float)moThumbTop/(float)kjLength;
-				float tmpscrtop1=(float)(tmpscrtop*(Maxinum-LargeChange));
+				float tmpscrtop1=(float)(Mininum+tmpscrtop*(Maxinum-Mininum-LargeChange));
 				this.value=(int)tmpscrtop1;
 				if(ValueChange!=null)
 				{
@@ -584,15 +601,11 @@ namespace AlvaLix.WinFormControl
 				{
 					components.Dispose();
 				}
+				// Only the bar's own resource images are disposed, and only on Dispose(); an image
+				// assigned through the skin properties stays its owner's and may be shared.
+				foreach(Image image in resourceImages)
+					image.Dispose();
 			}
-			// The three skin images are disposed even when disposing is false. An image assigned
-			// through the skin properties therefore ends with this control and must not be shared.
-			if(leftArrowImage!=null)
-				leftArrowImage.Dispose();
-			if(rightArrowImage!=null)
-				rightArrowImage.Dispose();
-			if(thumbImage!=null)
-				thumbImage.Dispose();
 
 			base.Dispose( disposing );
 		}

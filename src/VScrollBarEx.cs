@@ -63,6 +63,10 @@ namespace AlvaLix.WinFormControl
 
         private Image thumbImage = Resources.VScroll_Middle;
         /// <summary>
+        /// The three images the bar made from the resources: only these are its own to dispose.
+        /// </summary>
+        private readonly Image[] resourceImages;
+        /// <summary>
         /// 滑块图片
         /// </summary>
         [Browsable(true), DefaultValue(false), Category("Skin"), Description("滑块图片"), EditorBrowsable(EditorBrowsableState.Always)]
@@ -129,7 +133,7 @@ namespace AlvaLix.WinFormControl
             set
             {
                 minimun = value;
-                Invalidate();
+                this.Value = this.value;
             }
         }
 
@@ -147,7 +151,7 @@ namespace AlvaLix.WinFormControl
             set
             {
                 maximun = value;
-                Invalidate();
+                this.Value = this.value;
             }
         }
 
@@ -165,7 +169,7 @@ namespace AlvaLix.WinFormControl
             set
             {
                 largeChange = value;
-                Invalidate();
+                this.Value = this.value;
             }
         }
 
@@ -208,6 +212,7 @@ namespace AlvaLix.WinFormControl
             }
             set
             {
+                bool changed = this.value != value;
                 this.value = value;
 
                 // The thumb height below is recomputed the same way in GetThumbHeight, OnPaint,
@@ -233,16 +238,20 @@ namespace AlvaLix.WinFormControl
                 float fOffetset = 0;
                 if (nDataRange != 0)
                 {
-                    // The value is stored unclamped. Example: Value 45, range 100-0-10=90, track
-                    // 168-16=152, so the offset is 0.5 and the top is 76. With a range of 0, the
-                    // thumb stays at the top.
-                    fOffetset = (float)this.value / (float)nDataRange;
+                    // The value is stored as given and counted from Mininum. Example: Value 45,
+                    // range 100-0-10=90, track 168-16=152, so the offset is 0.5 and the top is 76.
+                    // With a range of 0, the thumb stays at the top.
+                    fOffetset = (float)(this.value - Mininum) / (float)nDataRange;
                 }
                 float fTop = fOffetset * nValidHeight;
-                // Only this setter maps a value to moThumbTop. Changing Mininum, Maxinum or
-                // LargeChange repaints but leaves the thumb where it was.
-                moThumbTop = (int)fTop;
+                // Only this setter maps a value to moThumbTop, kept on the track. Changing
+                // Mininum, Maxinum, LargeChange or the size maps the value again through it.
+                moThumbTop = Math.Max(0, Math.Min((int)fTop, nValidHeight));
                 Invalidate();
+                if (changed && ValueChange != null)
+                {
+                    ValueChange(this, new EventArgs());
+                }
             }
         }
 
@@ -286,6 +295,7 @@ namespace AlvaLix.WinFormControl
         public VScrollBarEx()
         {
             InitializeComponent();
+            this.resourceImages = new Image[] { upArrowImage, downArrowImage, thumbImage };
             this.MouseDown += new MouseEventHandler(VScrollBarEx_MouseDown);
             this.MouseMove += new MouseEventHandler(VScrollBarEx_MouseMove);
             this.MouseUp += new MouseEventHandler(VScrollBarEx_MouseUp);
@@ -314,21 +324,22 @@ namespace AlvaLix.WinFormControl
             {
                 components.Dispose();
             }
-            // The images are disposed here even when disposing is false. Images assigned from
-            // outside are disposed with the control too.
-            if (upArrowImage != null)
+            // Only the bar's own resource images are disposed, and only on Dispose(); images
+            // assigned from outside stay their owner's.
+            if (disposing)
             {
-                upArrowImage.Dispose();
-            }
-            if (downArrowImage != null)
-            {
-                downArrowImage.Dispose();
-            }
-            if (thumbImage != null)
-            {
-                thumbImage.Dispose();
+                foreach (Image image in resourceImages)
+                {
+                    image.Dispose();
+                }
             }
             base.Dispose(disposing);
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            this.Value = this.value;
         }
 
         /// <summary>
@@ -379,6 +390,8 @@ namespace AlvaLix.WinFormControl
             // two arrows.
             g.DrawLine(pen, 0, upArrowImage.Height, 0, Height - downArrowImage.Height - 1);
             g.DrawLine(pen, Width - 1, upArrowImage.Height, Width - 1, Height - downArrowImage.Height - 1);
+            br.Dispose();
+            pen.Dispose();
 
             int nMaxHeight = Height - upArrowImage.Height - downArrowImage.Height;
             float fHeight = (float)LargeChange / (float)Maxinum * nMaxHeight;
@@ -471,9 +484,9 @@ namespace AlvaLix.WinFormControl
                     }
                     float fOffetset = (float)moThumbTop / (float)nValidHeight;
                     // The value is mapped from pixels back to data. For example, a top of 76 on a
-                    // 152 px track with Maxinum 100 and LargeChange 10 gives 0.5 * 90 = 45.
-                    // Mininum is not added here.
-                    float value = fOffetset * (Maxinum - LargeChange);
+                    // 152 px track with Mininum 0, Maxinum 100 and LargeChange 10 gives
+                    // 0 + 0.5 * 90 = 45.
+                    float value = Mininum + fOffetset * (Maxinum - Mininum - LargeChange);
                     this.value = (int)value;
                     if (ValueChange != null)
                     {
@@ -506,7 +519,7 @@ namespace AlvaLix.WinFormControl
                         moThumbTop += SmallChange;
                     }
                     float fOffetset = (float)moThumbTop / (float)nValidHeight;
-                    float value = fOffetset * (Maxinum - LargeChange);
+                    float value = Mininum + fOffetset * (Maxinum - Mininum - LargeChange);
                     this.value = (int)value;
                     if (ValueChange != null)
                     {
@@ -546,13 +559,12 @@ namespace AlvaLix.WinFormControl
             {
                 MoveThumb(e.Y);
             }
-            // These events are raised on every mouse move over the control, even when nothing is
-            // dragged.
-            if (ValueChange != null)
+            // These events are raised on every mouse move while the thumb is dragged.
+            if (moThumbDragging && ValueChange != null)
             {
                 ValueChange(this, new EventArgs());
             }
-            if (Scroll != null)
+            if (moThumbDragging && Scroll != null)
             {
                 Scroll(this, new EventArgs());
             }
@@ -599,7 +611,7 @@ namespace AlvaLix.WinFormControl
                     moThumbTop = y - (upArrowImage.Height + nMouseDownPos);
                 }
                 float fOffetset = (float)moThumbTop / (float)nValidHeight;
-                float value = fOffetset * (Maxinum - LargeChange);
+                float value = Mininum + fOffetset * (Maxinum - Mininum - LargeChange);
                 this.value = (int)value;
                 // Pending window messages are processed before the repaint request, so other
                 // controls can react while dragging.
@@ -648,7 +660,7 @@ namespace AlvaLix.WinFormControl
                     moThumbTop += nDelta;
                 }
                 float fOffetset = (float)moThumbTop / (float)nValidHeight;
-                float value = fOffetset * (Maxinum - LargeChange);
+                float value = Mininum + fOffetset * (Maxinum - Mininum - LargeChange);
                 this.value = (int)value;
                 if (ValueChange != null)
                 {

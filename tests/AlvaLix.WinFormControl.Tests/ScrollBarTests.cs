@@ -62,8 +62,7 @@ namespace AlvaLix.WinFormControl.Tests
         }
 
         /// <summary>
-        /// Clicks a point; the bar raises its events on every pointer move too, so the record
-        /// starts after the pointer is there.
+        /// Clicks a point; the record starts with the click.
         /// </summary>
         static void Press(Control bar, bool vertical, int along, List<string> events)
         {
@@ -85,7 +84,7 @@ namespace AlvaLix.WinFormControl.Tests
                 List<string> events = Record(bar);
                 SetValue(bar, 45);
                 Assert.Equal(16 + 76, ThumbStart(bar, vertical));
-                Assert.Empty(events);
+                Assert.Equal(new[] { "ValueChange" }, events);
 
                 // SmallChange 10 moves the thumb 10 px: 86 / 152 * 90.
                 Press(bar, vertical, 195, events);
@@ -137,6 +136,48 @@ namespace AlvaLix.WinFormControl.Tests
                 Assert.Empty(events);
                 Assert.Equal(5, Value(bar));
             }
+        }
+
+        /// <summary>
+        /// Values count from Mininum, the thumb stays on the track, a new Maxinum places it
+        /// again, and an image the caller shares outlives the bar.
+        /// </summary>
+        static void AssertBarCountsFromMininum(Control bar, bool vertical)
+        {
+            Bitmap shared = new Bitmap(16, 16);
+            using (Form form = Ui.Show(bar))
+            {
+                List<string> events = Record(bar);
+                // Values 20 to 90 on the 152 free pixels.
+                bar.GetType().GetProperty("Mininum").SetValue(bar, 20, null);
+                SetValue(bar, 55);
+                Assert.Equal(16 + 76, ThumbStart(bar, vertical));
+                SetValue(bar, 500);
+                Assert.Equal(16 + 152, ThumbStart(bar, vertical));
+
+                // One step from the start: 20 + 10 / 152 * 70.
+                SetValue(bar, 20);
+                Press(bar, vertical, 195, events);
+                Assert.Equal(24, Value(bar));
+
+                // Values 20 to 190 on 154 free pixels beside the 14 px thumb: 4 / 170 * 154.
+                bar.GetType().GetProperty("Maxinum").SetValue(bar, 200, null);
+                Assert.Equal(16 + 3, ThumbStart(bar, vertical));
+                bar.GetType().GetProperty("ThumbImage").SetValue(bar, shared, null);
+            }
+            Assert.Equal(16, shared.Width);
+        }
+
+        [Fact]
+        public void HScrollBarEx_CountsFromMininumAndKeepsThumbOnTrack()
+        {
+            AssertBarCountsFromMininum(new HScrollBarEx { Width = 200, Maxinum = 100, LargeChange = 10, SmallChange = 10 }, false);
+        }
+
+        [Fact]
+        public void VScrollBarEx_CountsFromMininumAndKeepsThumbOnTrack()
+        {
+            AssertBarCountsFromMininum(new VScrollBarEx { Height = 200, Maxinum = 100, LargeChange = 10, SmallChange = 10 }, true);
         }
 
         [Fact]
