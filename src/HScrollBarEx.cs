@@ -140,7 +140,6 @@ namespace AlvaLix.WinFormControl
 				if(ithumbsize>tmpsize)
 				{
 					ithumbsize=tmpsize;
-					thumbsize=tmpsize;
 				}
 				// The 14 px floor is applied after the track cap, so it wins on very narrow
 				// tracks. It keeps the stretched middle slice in OnPaint at least 4 px (14 minus
@@ -148,7 +147,6 @@ namespace AlvaLix.WinFormControl
 				if(ithumbsize<14)
 				{
 					ithumbsize=14;
-					thumbsize=14;
 				}
 				
 				int cal=tmpsize-ithumbsize;
@@ -158,9 +156,9 @@ namespace AlvaLix.WinFormControl
 				// dividing by zero.
 				if(calsrcl!=0)
 				{
-					tmpscrtop=(float)(this.value-Mininum)/(float)calsrcl;
+					tmpscrtop=(float)(this.value-Mininum)/calsrcl;
 				}
-				float tmpscrtop1=(float)(tmpscrtop*cal);
+				float tmpscrtop1=tmpscrtop*cal;
 				this.moThumbTop=Math.Max(0,Math.Min((int)tmpscrtop1,cal));
 				Invalidate();
 				if(changed && ValueChange!=null)
@@ -231,17 +229,14 @@ namespace AlvaLix.WinFormControl
 		{
 			int tmpsize=this.Width-(leftArrowImage.Width+rightArrowImage.Width);//滑块活动区域高度
 			float thumbsize=((float)LargeChange/Maxinum)*tmpsize;//滑块高度
-			
 			int ithumbsize=(int)thumbsize;
 			if(ithumbsize>tmpsize)
 			{
 				ithumbsize=tmpsize;
-				thumbsize=tmpsize;
 			}
 			if(ithumbsize<14)
 			{
 				ithumbsize=14;
-				thumbsize=14;
 			}
 			return ithumbsize;
 		}
@@ -277,17 +272,14 @@ namespace AlvaLix.WinFormControl
 			//绘制滑块
 			int tmpsize=this.Width-leftArrowImage.Width-rightArrowImage.Width;//滑块活动区域高度
 			float thumbsize=((float)LargeChange/Maxinum)*tmpsize;//滑块高度
-			
 			int ithumbsize=(int)thumbsize;
 			if(ithumbsize>tmpsize)
 			{
 				ithumbsize=tmpsize;
-				thumbsize=tmpsize;
 			}
 			if(ithumbsize<14)
 			{
 				ithumbsize=14;
-				thumbsize=14;
 			}
 			
 			//滑块左边区域宽度
@@ -344,17 +336,14 @@ namespace AlvaLix.WinFormControl
 			
 			int tmpsize=this.Width-(leftArrowImage.Width+rightArrowImage.Width);//滑块活动区域高度
 			float thumbsize=((float)LargeChange/Maxinum)*tmpsize;//滑块高度
-			
 			int ithumbsize=(int)thumbsize;
 			if(ithumbsize>tmpsize)
 			{
 				ithumbsize=tmpsize;
-				thumbsize=tmpsize;
 			}
 			if(ithumbsize<14)
 			{
 				ithumbsize=14;
-				thumbsize=14;
 			}
 			//滑块位置
 			int scrtop=moThumbTop;
@@ -389,9 +378,9 @@ namespace AlvaLix.WinFormControl
 					{
 						moThumbTop-=this.SmallChange;
 					}
-					float tmpscrtop=(float)moThumbTop/(float)tmpsize1;
+					float tmpscrtop=(float)moThumbTop/tmpsize1;
 
-					float tmpscrtop1=(float)(Mininum+tmpscrtop*(Maxinum-Mininum-LargeChange));
+					float tmpscrtop1=Mininum+tmpscrtop*(Maxinum-Mininum-LargeChange);
 					this.value=(int)tmpscrtop1;
 					// ValueChange is always raised before Scroll, once per step.
 					if(ValueChange!=null)
@@ -421,9 +410,9 @@ namespace AlvaLix.WinFormControl
 					{
 						moThumbTop+=this.SmallChange;
 					}
-					float tmpscrtop=(float)moThumbTop/(float)calthumbwidth;
+					float tmpscrtop=(float)moThumbTop/calthumbwidth;
 
-					float tmpscrtop1=(float)(Mininum+tmpscrtop*(Maxinum-Mininum-LargeChange));
+					float tmpscrtop1=Mininum+tmpscrtop*(Maxinum-Mininum-LargeChange);
 					this.value=(int)tmpscrtop1;
 					if(ValueChange!=null)
 					{
@@ -494,35 +483,32 @@ namespace AlvaLix.WinFormControl
 			if(ithumbsize>tmpsize)
 			{
 				ithumbsize=tmpsize;
-				thumbsize=tmpsize;
 			}
 			if(ithumbsize<14)
 			{
 				ithumbsize=14;
-				thumbsize=14;
 			}
-			int tmpnClickPoint=nClickPoint;//鼠标落点到滚动条上水平距离
 			int tmpsize1=tmpsize-ithumbsize;//滑块活动区域有效大小
 
 			if (_MouseDown && tmplong>0 && tmpsize1>0)
 			{
 				// New offset is the mouse X minus the arrow width minus the grab offset, clamped
 				// to the free track. Example: a 16 px arrow, a 5 px grab and mouse X 100 give 79.
-				int tmpvalue=(y-(leftArrowImage.Width+tmpnClickPoint));//y-lRect.Top到达滚动条时间位置
+				int tmpvalue=(y-(leftArrowImage.Width+nClickPoint));//y-lRect.Top到达滚动条时间位置
 				if( tmpvalue < 0)
 				{
-					moThumbTop = tmpvalue = 0;
+					moThumbTop = 0;
 				}
 				else if( tmpvalue >tmpsize1)
 				{
-					moThumbTop = tmpvalue =tmpsize1;
+					moThumbTop = tmpsize1;
 				}
 				else
 				{
-					moThumbTop=y-(leftArrowImage.Width+tmpnClickPoint);
+					moThumbTop=tmpvalue;
 				}
-				float tmpscrtop=(float)moThumbTop/(float)tmpsize1;
-				float tmpscrtop1=(float)(Mininum+tmpscrtop*(Maxinum-Mininum-this.LargeChange));
+				float tmpscrtop=(float)moThumbTop/tmpsize1;
+				float tmpscrtop1=Mininum+tmpscrtop*(Maxinum-Mininum-this.LargeChange);
 				this.value=(int)tmpscrtop1;
 				// Pending window messages are processed here, in the middle of the drag, before
 				// the repaint is requested.
@@ -543,17 +529,14 @@ namespace AlvaLix.WinFormControl
 			
 			int tmpsize=this.Width-(leftArrowImage.Width+rightArrowImage.Width);//滑块活动区域高度
 			float thumbsize=((float)LargeChange/Maxinum)*tmpsize;//滑块高度
-			
 			int ithumbsize=(int)thumbsize;
 			if(ithumbsize>tmpsize)
 			{
 				ithumbsize=tmpsize;
-				thumbsize=tmpsize;
 			}
 			if(ithumbsize<14)
 			{
 				ithumbsize=14;
-				thumbsize=14;
 			}
 			
 			int tempLength=Maxinum-Mininum-LargeChange;
@@ -574,8 +557,8 @@ namespace AlvaLix.WinFormControl
 				{
 					moThumbTop+=iScrollTotal;
 				}
-				float tmpscrtop=(float)moThumbTop/(float)kjLength;
-				float tmpscrtop1=(float)(Mininum+tmpscrtop*(Maxinum-Mininum-LargeChange));
+				float tmpscrtop=(float)moThumbTop/kjLength;
+				float tmpscrtop1=Mininum+tmpscrtop*(Maxinum-Mininum-LargeChange);
 				this.value=(int)tmpscrtop1;
 				if(ValueChange!=null)
 				{

@@ -219,19 +219,17 @@ namespace AlvaLix.WinFormControl
                 // MouseDown, MoveThumb and OnMouseWheel. With 16 px arrows and Height 200,
                 // nMaxHeight is 168; LargeChange 10 and Maxinum 100 give 16.8, truncated to 16.
                 int nMaxHeight = this.Height - upArrowImage.Height - downArrowImage.Height;
-                float fHeight = (float)LargeChange / (float)Maxinum * nMaxHeight;
+                float fHeight = (float)LargeChange / Maxinum * nMaxHeight;
                 int nHeight = (int)fHeight;
                 if (nHeight > nMaxHeight)
                 {
                     nHeight = nMaxHeight;
-                    fHeight = nMaxHeight;
                 }
                 // 14 px is the smallest thumb. It keeps the stretched middle slice in OnPaint at
                 // least 4 px tall, beside its two 5 px caps.
                 if (nHeight < 14)
                 {
                     nHeight = 14;
-                    fHeight = 14;
                 }
                 int nValidHeight = nMaxHeight - nHeight;
                 int nDataRange = Maxinum - Mininum - LargeChange;
@@ -241,7 +239,7 @@ namespace AlvaLix.WinFormControl
                     // The value is stored as given and counted from Mininum. Example: Value 45,
                     // range 100-0-10=90, track 168-16=152, so the offset is 0.5 and the top is 76.
                     // With a range of 0, the thumb stays at the top.
-                    fOffetset = (float)(this.value - Mininum) / (float)nDataRange;
+                    fOffetset = (float)(this.value - Mininum) / nDataRange;
                 }
                 float fTop = fOffetset * nValidHeight;
                 // Only this setter maps a value to moThumbTop, kept on the track. Changing
@@ -349,17 +347,15 @@ namespace AlvaLix.WinFormControl
         private int GetThumbHeight()
         {
             int nMaxHeight = this.Height - (upArrowImage.Height + downArrowImage.Height);
-            float fHeight = (float)LargeChange / (float)Maxinum * nMaxHeight;
+            float fHeight = (float)LargeChange / Maxinum * nMaxHeight;
             int nHeight = (int)fHeight;
             if (nHeight > nMaxHeight)
             {
                 nHeight = nMaxHeight;
-                fHeight = nMaxHeight;
             }
             if (nHeight < 14)
             {
                 nHeight = 14;
-                fHeight = 14;
             }
             return nHeight;
         }
@@ -394,17 +390,15 @@ namespace AlvaLix.WinFormControl
             pen.Dispose();
 
             int nMaxHeight = Height - upArrowImage.Height - downArrowImage.Height;
-            float fHeight = (float)LargeChange / (float)Maxinum * nMaxHeight;
+            float fHeight = (float)LargeChange / Maxinum * nMaxHeight;
             int nHeight = (int)fHeight;
             if (nHeight > nMaxHeight)
             {
                 nHeight = nMaxHeight;
-                fHeight = nMaxHeight;
             }
             if (nHeight < 14)
             {
                 nHeight = 14;
-                fHeight = 14;
             }
             //绘制滑块
             int nPartHwight = 5;
@@ -440,17 +434,15 @@ namespace AlvaLix.WinFormControl
 
             //计算滑块高度
             int nMaxHeight = this.Height - (upArrowImage.Height + downArrowImage.Height);
-            float fHeight = (float)LargeChange / (float)Maxinum * nMaxHeight;
+            float fHeight = (float)LargeChange / Maxinum * nMaxHeight;
             int nHeight = (int)fHeight;
             if (nHeight > nMaxHeight)
             {
                 nHeight = nMaxHeight;
-                fHeight = nMaxHeight;
             }
             if (nHeight < 14)
             {
                 nHeight = 14;
-                fHeight = 14;
             }
             int nTop = moThumbTop;
             nTop += upArrowImage.Height;
@@ -482,7 +474,7 @@ namespace AlvaLix.WinFormControl
                     {
                         moThumbTop -= SmallChange;
                     }
-                    float fOffetset = (float)moThumbTop / (float)nValidHeight;
+                    float fOffetset = (float)moThumbTop / nValidHeight;
                     // The value is mapped from pixels back to data. For example, a top of 76 on a
                     // 152 px track with Mininum 0, Maxinum 100 and LargeChange 10 gives
                     // 0 + 0.5 * 90 = 45.
@@ -518,7 +510,7 @@ namespace AlvaLix.WinFormControl
                     {
                         moThumbTop += SmallChange;
                     }
-                    float fOffetset = (float)moThumbTop / (float)nValidHeight;
+                    float fOffetset = (float)moThumbTop / nValidHeight;
                     float value = Mininum + fOffetset * (Maxinum - Mininum - LargeChange);
                     this.value = (int)value;
                     if (ValueChange != null)
@@ -578,39 +570,36 @@ namespace AlvaLix.WinFormControl
             //计算滑块高度
             int nDataRange = Maxinum - Mininum;
             int nMaxHeight = this.Height - (upArrowImage.Height + downArrowImage.Height);
-            float fHeight = (float)LargeChange / (float)Maxinum * nMaxHeight;
+            float fHeight = (float)LargeChange / Maxinum * nMaxHeight;
             int nHeight = (int)fHeight;
             if (nHeight > nMaxHeight)
             {
                 nHeight = nMaxHeight;
-                fHeight = nMaxHeight;
             }
             if (nHeight < 14)
             {
                 nHeight = 14;
-                fHeight = 14;
             }
-            int nMouseDownPos = nClickPoint;
             int nValidHeight = nMaxHeight - nHeight;
             if (_MouseDown && nDataRange > 0 && nValidHeight > 0)
             {
                 // y is in client coordinates, so the arrow height and the grab offset are removed.
                 // Example: y 120, arrow 16, offset 8 gives a thumb top of 96, clamped to
                 // 0..nValidHeight.
-                int nThumbY = y - (upArrowImage.Height + nMouseDownPos);
+                int nThumbY = y - (upArrowImage.Height + nClickPoint);
                 if (nThumbY < 0)
                 {
-                    moThumbTop = nThumbY = 0;
+                    moThumbTop = 0;
                 }
                 else if (nThumbY > nValidHeight)
                 {
-                    moThumbTop = nThumbY = nValidHeight;
+                    moThumbTop = nValidHeight;
                 }
                 else
                 {
-                    moThumbTop = y - (upArrowImage.Height + nMouseDownPos);
+                    moThumbTop = nThumbY;
                 }
-                float fOffetset = (float)moThumbTop / (float)nValidHeight;
+                float fOffetset = (float)moThumbTop / nValidHeight;
                 float value = Mininum + fOffetset * (Maxinum - Mininum - LargeChange);
                 this.value = (int)value;
                 // Pending window messages are processed before the repaint request, so other
@@ -630,17 +619,15 @@ namespace AlvaLix.WinFormControl
             int nDelta = e.Delta < 0 ? this.LargeChange : -1 * this.LargeChange;
             //计算滑块高度
             int nMaxHeight = this.Height - (upArrowImage.Height + downArrowImage.Height);
-            float fHeight = (float)LargeChange / (float)Maxinum * nMaxHeight;
+            float fHeight = (float)LargeChange / Maxinum * nMaxHeight;
             int nHeight = (int)fHeight;
             if (nHeight > nMaxHeight)
             {
                 nHeight = nMaxHeight;
-                fHeight = nMaxHeight;
             }
             if (nHeight < 14)
             {
                 nHeight = 14;
-                fHeight = 14;
             }
             int nDataRange = Maxinum - Mininum - LargeChange;
             int nValidHeight = nMaxHeight - nHeight;
@@ -659,7 +646,7 @@ namespace AlvaLix.WinFormControl
                 {
                     moThumbTop += nDelta;
                 }
-                float fOffetset = (float)moThumbTop / (float)nValidHeight;
+                float fOffetset = (float)moThumbTop / nValidHeight;
                 float value = Mininum + fOffetset * (Maxinum - Mininum - LargeChange);
                 this.value = (int)value;
                 if (ValueChange != null)
