@@ -72,26 +72,26 @@ namespace AlvaLix.WinFormControl
 			set{borderColor=value;}
 		}
 
-		int minimun=0;
+		int minimum=0;
 		/// <summary>
 		/// 最小值
 		/// </summary>
 		[Category("Behavior"),DefaultValue(false),Description("最小值"),Browsable(true),EditorBrowsable(EditorBrowsableState.Always)]
 		public int Mininum
 		{
-			get{return minimun;}
-			set{minimun=value;Value=this.value;}
+			get{return minimum;}
+			set{minimum=value;Value=this.value;}
 		}
 
-		int maximun=100;
+		int maximum=100;
 		/// <summary>
 		/// 最大值
 		/// </summary>
 		[Category("Behavior"),DefaultValue(false),Description("最大值"),Browsable(true),EditorBrowsable(EditorBrowsableState.Always)]
 		public int Maxinum
 		{
-			get{return maximun;}
-			set{maximun=value;Value=this.value;}
+			get{return maximum;}
+			set{maximum=value;Value=this.value;}
 		}
 		int largeChange=1;
 		/// <summary>
@@ -126,20 +126,21 @@ namespace AlvaLix.WinFormControl
 			{
 				// The value is stored as given and counted from Mininum; the thumb offset is kept
 				// on the track, and ValueChange follows a new value. Example: Width 200 and 16 px
-				// arrows give a 168 px track and a 14 px thumb, so cal is 154. With Maxinum 100 and
-				// LargeChange 1, calsrcl is 99, and Value 50 puts the thumb at 50/99*154, about 77.
+				// arrows give a 168 px track and a 14 px thumb, so validWidth is 154. With Maxinum
+				// 100 and LargeChange 1, dataRange is 99, and Value 50 puts the thumb at 50/99*154,
+				// about 77.
 				bool changed=this.value!=value;
 				this.value=value;
 				/*---------------计算滑块位置----------------*/
-				int tmpsize=this.Width-leftArrowImage.Width-rightArrowImage.Width;//滑块活动区域高度
+				int trackWidth=this.Width-leftArrowImage.Width-rightArrowImage.Width;//滑块活动区域宽度
 				// Thumb width is LargeChange/Maxinum of the track. This same sizing is repeated in
 				// GetThumbWidth, OnPaint, the mouse handlers and OnMouseWheel, and all copies must
 				// stay identical or hit-testing drifts from the drawn thumb.
-				float thumbsize=((float)LargeChange/Maxinum)*tmpsize;//滑块高度
+				float thumbsize=((float)LargeChange/Maxinum)*trackWidth;//滑块宽度
 				int ithumbsize=(int)thumbsize;
-				if(ithumbsize>tmpsize)
+				if(ithumbsize>trackWidth)
 				{
-					ithumbsize=tmpsize;
+					ithumbsize=trackWidth;
 				}
 				// The 14 px floor is applied after the track cap, so it wins on very narrow
 				// tracks. It keeps the stretched middle slice in OnPaint at least 4 px (14 minus
@@ -149,17 +150,17 @@ namespace AlvaLix.WinFormControl
 					ithumbsize=14;
 				}
 				
-				int cal=tmpsize-ithumbsize;
-				int calsrcl=Maxinum-Mininum-LargeChange;
-				float tmpscrtop=0;
+				int validWidth=trackWidth-ithumbsize;
+				int dataRange=Maxinum-Mininum-LargeChange;
+				float offset=0;
 				// When the range equals LargeChange, the thumb stays at the left end instead of
 				// dividing by zero.
-				if(calsrcl!=0)
+				if(dataRange!=0)
 				{
-					tmpscrtop=(float)(this.value-Mininum)/calsrcl;
+					offset=(float)(this.value-Mininum)/dataRange;
 				}
-				float tmpscrtop1=tmpscrtop*cal;
-				this.moThumbTop=Math.Max(0,Math.Min((int)tmpscrtop1,cal));
+				float thumbLeft=offset*validWidth;
+				this.moThumbTop=Math.Max(0,Math.Min((int)thumbLeft,validWidth));
 				Invalidate();
 				if(changed && ValueChange!=null)
 				{
@@ -227,12 +228,12 @@ namespace AlvaLix.WinFormControl
 		/// <returns></returns>
 		private int GetThumbWidth()
 		{
-			int tmpsize=this.Width-(leftArrowImage.Width+rightArrowImage.Width);//滑块活动区域高度
-			float thumbsize=((float)LargeChange/Maxinum)*tmpsize;//滑块高度
+			int trackWidth=this.Width-(leftArrowImage.Width+rightArrowImage.Width);//滑块活动区域宽度
+			float thumbsize=((float)LargeChange/Maxinum)*trackWidth;//滑块宽度
 			int ithumbsize=(int)thumbsize;
-			if(ithumbsize>tmpsize)
+			if(ithumbsize>trackWidth)
 			{
-				ithumbsize=tmpsize;
+				ithumbsize=trackWidth;
 			}
 			if(ithumbsize<14)
 			{
@@ -270,12 +271,12 @@ namespace AlvaLix.WinFormControl
 			
 			
 			//绘制滑块
-			int tmpsize=this.Width-leftArrowImage.Width-rightArrowImage.Width;//滑块活动区域高度
-			float thumbsize=((float)LargeChange/Maxinum)*tmpsize;//滑块高度
+			int trackWidth=this.Width-leftArrowImage.Width-rightArrowImage.Width;//滑块活动区域宽度
+			float thumbsize=((float)LargeChange/Maxinum)*trackWidth;//滑块宽度
 			int ithumbsize=(int)thumbsize;
-			if(ithumbsize>tmpsize)
+			if(ithumbsize>trackWidth)
 			{
-				ithumbsize=tmpsize;
+				ithumbsize=trackWidth;
 			}
 			if(ithumbsize<14)
 			{
@@ -286,32 +287,32 @@ namespace AlvaLix.WinFormControl
 			int lthumbwidth=5;
 			
 			//滑块位置
-			int scrtop=moThumbTop;
+			int thumbX=moThumbTop;
 						
 			// moThumbTop is measured from the track start, so the left arrow width converts it to
 			// client X.
-			scrtop+=leftArrowImage.Width;
+			thumbX+=leftArrowImage.Width;
 			
 			
 			/*------------------绘制滑块------------------*/
 			//左边区域
 			g.DrawImage(thumbImage,
-				new RectangleF(scrtop,0,lthumbwidth,this.Height),
+				new RectangleF(thumbX,0,lthumbwidth,this.Height),
 				new Rectangle(0,0,lthumbwidth,thumbImage.Height),
 				GraphicsUnit.Pixel);
 			//中间区域
-			scrtop+=lthumbwidth;
+			thumbX+=lthumbwidth;
 			g.DrawImage(thumbImage,
-				new RectangleF(scrtop,
+				new RectangleF(thumbX,
 				0,
 				ithumbsize-2*lthumbwidth,
 				this.Height),
 				new Rectangle(lthumbwidth,0,thumbImage.Width-2*lthumbwidth,thumbImage.Height)
 				,GraphicsUnit.Pixel);
 			//右边区域
-			scrtop+=ithumbsize-2*lthumbwidth;
+			thumbX+=ithumbsize-2*lthumbwidth;
 			g.DrawImage(thumbImage,
-				new RectangleF(scrtop,0,lthumbwidth,this.Height),
+				new RectangleF(thumbX,0,lthumbwidth,this.Height),
 				new Rectangle(thumbImage.Width-lthumbwidth,0,lthumbwidth,thumbImage.Height),
 				GraphicsUnit.Pixel);
 			
@@ -334,38 +335,38 @@ namespace AlvaLix.WinFormControl
 			Point p=this.PointToClient(Control.MousePosition);
 			System.Drawing.Rectangle rc;
 			
-			int tmpsize=this.Width-(leftArrowImage.Width+rightArrowImage.Width);//滑块活动区域高度
-			float thumbsize=((float)LargeChange/Maxinum)*tmpsize;//滑块高度
+			int trackWidth=this.Width-(leftArrowImage.Width+rightArrowImage.Width);//滑块活动区域宽度
+			float thumbsize=((float)LargeChange/Maxinum)*trackWidth;//滑块宽度
 			int ithumbsize=(int)thumbsize;
-			if(ithumbsize>tmpsize)
+			if(ithumbsize>trackWidth)
 			{
-				ithumbsize=tmpsize;
+				ithumbsize=trackWidth;
 			}
 			if(ithumbsize<14)
 			{
 				ithumbsize=14;
 			}
 			//滑块位置
-			int scrtop=moThumbTop;
+			int thumbX=moThumbTop;
 			
-			scrtop+=leftArrowImage.Width;
+			thumbX+=leftArrowImage.Width;
 			
-			rc=new Rectangle(new Point(scrtop,1),new Size(ithumbsize,thumbImage.Height));
+			rc=new Rectangle(new Point(thumbX,1),new Size(ithumbsize,thumbImage.Height));
 			if(rc.Contains(p))
 			{
 				// The grab offset inside the thumb is kept so dragging holds the same point of the
 				// thumb under the cursor.
-				this.nClickPoint=p.X-scrtop;//鼠标落点到滚动条上水平距离
+				this.nClickPoint=p.X-thumbX;//鼠标落点到滚动条上水平距离
 				_MouseDown=true;
 			}
 			rc=new Rectangle(new Point(0,1),new Size(leftArrowImage.Width,leftArrowImage.Height));
 			if(rc.Contains(p))
 			{
-				int calcutenl=this.Maxinum-this.Mininum-this.LargeChange;//=calceneLength
-				int tmpsize1=tmpsize-ithumbsize;
+				int dataRange=this.Maxinum-this.Mininum-this.LargeChange;
+				int validWidth=trackWidth-ithumbsize;
 				// Arrows act only when the value range exceeds LargeChange and the track has free
 				// space beyond the thumb.
-				if(calcutenl>0 && tmpsize1>0 )
+				if(dataRange>0 && validWidth>0 )
 				{
 					// SmallChange moves the thumb in pixels, not value units, and Value is then
 					// derived from the pixel offset. Example: offset 77 to 76 on a 154 px free
@@ -378,10 +379,10 @@ namespace AlvaLix.WinFormControl
 					{
 						moThumbTop-=this.SmallChange;
 					}
-					float tmpscrtop=(float)moThumbTop/tmpsize1;
+					float offset=(float)moThumbTop/validWidth;
 
-					float tmpscrtop1=Mininum+tmpscrtop*(Maxinum-Mininum-LargeChange);
-					this.value=(int)tmpscrtop1;
+					float newValue=Mininum+offset*(Maxinum-Mininum-LargeChange);
+					this.value=(int)newValue;
 					// ValueChange is always raised before Scroll, once per step.
 					if(ValueChange!=null)
 					{
@@ -395,25 +396,25 @@ namespace AlvaLix.WinFormControl
 				}
 			}
 			// The right arrow's hit area starts where the track ends.
-			rc=new Rectangle(new Point(tmpsize+leftArrowImage.Width,1),new Size(rightArrowImage.Width,rightArrowImage.Height));
+			rc=new Rectangle(new Point(trackWidth+leftArrowImage.Width,1),new Size(rightArrowImage.Width,rightArrowImage.Height));
 			if(rc.Contains(p))
 			{
-				int calcutenl=this.Maxinum-this.Mininum-this.LargeChange;//=calceneLength
-				int calthumbwidth=tmpsize-ithumbsize;
-				if(calcutenl>0 && calthumbwidth>0 )
+				int dataRange=this.Maxinum-this.Mininum-this.LargeChange;
+				int validWidth=trackWidth-ithumbsize;
+				if(dataRange>0 && validWidth>0 )
 				{
-					if(moThumbTop+this.SmallChange>calthumbwidth)
+					if(moThumbTop+this.SmallChange>validWidth)
 					{
-						moThumbTop=calthumbwidth;						
+						moThumbTop=validWidth;						
 					}
 					else
 					{
 						moThumbTop+=this.SmallChange;
 					}
-					float tmpscrtop=(float)moThumbTop/calthumbwidth;
+					float offset=(float)moThumbTop/validWidth;
 
-					float tmpscrtop1=Mininum+tmpscrtop*(Maxinum-Mininum-LargeChange);
-					this.value=(int)tmpscrtop1;
+					float newValue=Mininum+offset*(Maxinum-Mininum-LargeChange);
+					this.value=(int)newValue;
 					if(ValueChange!=null)
 					{
 						ValueChange(this,new EventArgs());
@@ -471,45 +472,45 @@ namespace AlvaLix.WinFormControl
 		/// <summary>
 		/// 拖动滑块
 		/// </summary>
-		/// <param name="y"></param>
-		private void MoveThumb(int y)
+		/// <param name="x"></param>
+		private void MoveThumb(int x)
 		{
 			// Dragging requires Maxinum above Mininum, a looser test than the arrows and the wheel
 			// use.
-			int tmplong=maximun-minimun;//待滚动长度
-			int tmpsize=this.Width-(leftArrowImage.Width+rightArrowImage.Width);//滑块活动区域高度
-			float thumbsize=((float)LargeChange/Maxinum)*tmpsize;//滑块高度
+			int dataRange=maximum-minimum;//待滚动长度
+			int trackWidth=this.Width-(leftArrowImage.Width+rightArrowImage.Width);//滑块活动区域宽度
+			float thumbsize=((float)LargeChange/Maxinum)*trackWidth;//滑块宽度
 			int ithumbsize=(int)thumbsize;
-			if(ithumbsize>tmpsize)
+			if(ithumbsize>trackWidth)
 			{
-				ithumbsize=tmpsize;
+				ithumbsize=trackWidth;
 			}
 			if(ithumbsize<14)
 			{
 				ithumbsize=14;
 			}
-			int tmpsize1=tmpsize-ithumbsize;//滑块活动区域有效大小
+			int validWidth=trackWidth-ithumbsize;//滑块活动区域有效大小
 
-			if (_MouseDown && tmplong>0 && tmpsize1>0)
+			if (_MouseDown && dataRange>0 && validWidth>0)
 			{
 				// New offset is the mouse X minus the arrow width minus the grab offset, clamped
 				// to the free track. Example: a 16 px arrow, a 5 px grab and mouse X 100 give 79.
-				int tmpvalue=(y-(leftArrowImage.Width+nClickPoint));//y-lRect.Top到达滚动条时间位置
-				if( tmpvalue < 0)
+				int thumbLeft=(x-(leftArrowImage.Width+nClickPoint));
+				if( thumbLeft < 0)
 				{
 					moThumbTop = 0;
 				}
-				else if( tmpvalue >tmpsize1)
+				else if( thumbLeft >validWidth)
 				{
-					moThumbTop = tmpsize1;
+					moThumbTop = validWidth;
 				}
 				else
 				{
-					moThumbTop=tmpvalue;
+					moThumbTop=thumbLeft;
 				}
-				float tmpscrtop=(float)moThumbTop/tmpsize1;
-				float tmpscrtop1=Mininum+tmpscrtop*(Maxinum-Mininum-this.LargeChange);
-				this.value=(int)tmpscrtop1;
+				float offset=(float)moThumbTop/validWidth;
+				float newValue=Mininum+offset*(Maxinum-Mininum-this.LargeChange);
+				this.value=(int)newValue;
 				// Pending window messages are processed here, in the middle of the drag, before
 				// the repaint is requested.
 				System.Windows.Forms.Application.DoEvents();
@@ -519,35 +520,35 @@ namespace AlvaLix.WinFormControl
 		/// <summary>
 		/// 滚动条滚轮事件
 		/// </summary>
-		/// <param name="E"></param>
-		protected override void OnMouseWheel(MouseEventArgs E)
+		/// <param name="e"></param>
+		protected override void OnMouseWheel(MouseEventArgs e)
 		{
 			int iScrollTotal;
 			// One wheel event moves the thumb by LargeChange pixels whatever the Delta size. A
 			// negative Delta moves it right.
-			iScrollTotal=E.Delta < 0? LargeChange:(-1 *LargeChange);
+			iScrollTotal=e.Delta < 0? LargeChange:(-1 *LargeChange);
 			
-			int tmpsize=this.Width-(leftArrowImage.Width+rightArrowImage.Width);//滑块活动区域高度
-			float thumbsize=((float)LargeChange/Maxinum)*tmpsize;//滑块高度
+			int trackWidth=this.Width-(leftArrowImage.Width+rightArrowImage.Width);//滑块活动区域宽度
+			float thumbsize=((float)LargeChange/Maxinum)*trackWidth;//滑块宽度
 			int ithumbsize=(int)thumbsize;
-			if(ithumbsize>tmpsize)
+			if(ithumbsize>trackWidth)
 			{
-				ithumbsize=tmpsize;
+				ithumbsize=trackWidth;
 			}
 			if(ithumbsize<14)
 			{
 				ithumbsize=14;
 			}
 			
-			int tempLength=Maxinum-Mininum-LargeChange;
+			int dataRange=Maxinum-Mininum-LargeChange;
 			
-			int kjLength =tmpsize-ithumbsize;
-			if(tempLength>0 && kjLength>0)
+			int validWidth =trackWidth-ithumbsize;
+			if(dataRange>0 && validWidth>0)
 			{
 
-				if(moThumbTop+ iScrollTotal > kjLength )
+				if(moThumbTop+ iScrollTotal > validWidth )
 				{
-					moThumbTop=kjLength;						
+					moThumbTop=validWidth;						
 				}
 				else if(moThumbTop+ iScrollTotal <0)
 				{
@@ -557,9 +558,9 @@ namespace AlvaLix.WinFormControl
 				{
 					moThumbTop+=iScrollTotal;
 				}
-				float tmpscrtop=(float)moThumbTop/kjLength;
-				float tmpscrtop1=Mininum+tmpscrtop*(Maxinum-Mininum-LargeChange);
-				this.value=(int)tmpscrtop1;
+				float offset=(float)moThumbTop/validWidth;
+				float newValue=Mininum+offset*(Maxinum-Mininum-LargeChange);
+				this.value=(int)newValue;
 				if(ValueChange!=null)
 				{
 					ValueChange(this,new EventArgs());

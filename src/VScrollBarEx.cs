@@ -119,7 +119,7 @@ namespace AlvaLix.WinFormControl
         #endregion
         #region Properties
 
-        private int minimun;
+        private int minimum;
         /// <summary>
         /// 最小值
         /// </summary>
@@ -128,16 +128,16 @@ namespace AlvaLix.WinFormControl
         {
             get
             {
-                return minimun;
+                return minimum;
             }
             set
             {
-                minimun = value;
+                minimum = value;
                 this.Value = this.value;
             }
         }
 
-        private int maximun = 100;
+        private int maximum = 100;
         /// <summary>
         /// 最大值
         /// </summary>
@@ -146,11 +146,11 @@ namespace AlvaLix.WinFormControl
         {
             get
             {
-                return maximun;
+                return maximum;
             }
             set
             {
-                maximun = value;
+                maximum = value;
                 this.Value = this.value;
             }
         }
@@ -233,15 +233,15 @@ namespace AlvaLix.WinFormControl
                 }
                 int nValidHeight = nMaxHeight - nHeight;
                 int nDataRange = Maxinum - Mininum - LargeChange;
-                float fOffetset = 0;
+                float fOffset = 0;
                 if (nDataRange != 0)
                 {
                     // The value is stored as given and counted from Mininum. Example: Value 45,
                     // range 100-0-10=90, track 168-16=152, so the offset is 0.5 and the top is 76.
                     // With a range of 0, the thumb stays at the top.
-                    fOffetset = (float)(this.value - Mininum) / nDataRange;
+                    fOffset = (float)(this.value - Mininum) / nDataRange;
                 }
-                float fTop = fOffetset * nValidHeight;
+                float fTop = fOffset * nValidHeight;
                 // Only this setter maps a value to moThumbTop, kept on the track. Changing
                 // Mininum, Maxinum, LargeChange or the size maps the value again through it.
                 moThumbTop = Math.Max(0, Math.Min((int)fTop, nValidHeight));
@@ -401,22 +401,22 @@ namespace AlvaLix.WinFormControl
                 nHeight = 14;
             }
             //绘制滑块
-            int nPartHwight = 5;
+            int nPartHeight = 5;
             int nTop = moThumbTop;
             nTop += upArrowImage.Height;
             g.DrawImage(thumbImage,
-                new RectangleF(0, nTop, Width, nPartHwight),
-                new Rectangle(0, 0, thumbImage.Width, nPartHwight),
+                new RectangleF(0, nTop, Width, nPartHeight),
+                new Rectangle(0, 0, thumbImage.Width, nPartHeight),
                 GraphicsUnit.Pixel);
-            nTop += nPartHwight;
+            nTop += nPartHeight;
             g.DrawImage(thumbImage,
-                new RectangleF(0, nTop, Width, nHeight - nPartHwight * 2),
-                new Rectangle(0, nPartHwight, thumbImage.Width, thumbImage.Height - nPartHwight * 2),
+                new RectangleF(0, nTop, Width, nHeight - nPartHeight * 2),
+                new Rectangle(0, nPartHeight, thumbImage.Width, thumbImage.Height - nPartHeight * 2),
                 GraphicsUnit.Pixel);
-            nTop += nHeight - nPartHwight * 2;
+            nTop += nHeight - nPartHeight * 2;
             g.DrawImage(thumbImage,
-                new RectangleF(0, nTop, Width, nPartHwight),
-                new Rectangle(0, thumbImage.Height - nPartHwight, thumbImage.Width, nPartHwight),
+                new RectangleF(0, nTop, Width, nPartHeight),
+                new Rectangle(0, thumbImage.Height - nPartHeight, thumbImage.Width, nPartHeight),
                 GraphicsUnit.Pixel);
 
             g.DrawImage(downArrowImage, 0, Height - downArrowImage.Height, Width, downArrowImage.Height);
@@ -474,11 +474,11 @@ namespace AlvaLix.WinFormControl
                     {
                         moThumbTop -= SmallChange;
                     }
-                    float fOffetset = (float)moThumbTop / nValidHeight;
+                    float fOffset = (float)moThumbTop / nValidHeight;
                     // The value is mapped from pixels back to data. For example, a top of 76 on a
                     // 152 px track with Mininum 0, Maxinum 100 and LargeChange 10 gives
                     // 0 + 0.5 * 90 = 45.
-                    float value = Mininum + fOffetset * (Maxinum - Mininum - LargeChange);
+                    float value = Mininum + fOffset * (Maxinum - Mininum - LargeChange);
                     this.value = (int)value;
                     if (ValueChange != null)
                     {
@@ -510,8 +510,8 @@ namespace AlvaLix.WinFormControl
                     {
                         moThumbTop += SmallChange;
                     }
-                    float fOffetset = (float)moThumbTop / nValidHeight;
-                    float value = Mininum + fOffetset * (Maxinum - Mininum - LargeChange);
+                    float fOffset = (float)moThumbTop / nValidHeight;
+                    float value = Mininum + fOffset * (Maxinum - Mininum - LargeChange);
                     this.value = (int)value;
                     if (ValueChange != null)
                     {
@@ -599,8 +599,8 @@ namespace AlvaLix.WinFormControl
                 {
                     moThumbTop = nThumbY;
                 }
-                float fOffetset = (float)moThumbTop / nValidHeight;
-                float value = Mininum + fOffetset * (Maxinum - Mininum - LargeChange);
+                float fOffset = (float)moThumbTop / nValidHeight;
+                float value = Mininum + fOffset * (Maxinum - Mininum - LargeChange);
                 this.value = (int)value;
                 // Pending window messages are processed before the repaint request, so other
                 // controls can react while dragging.
@@ -646,8 +646,8 @@ namespace AlvaLix.WinFormControl
                 {
                     moThumbTop += nDelta;
                 }
-                float fOffetset = (float)moThumbTop / nValidHeight;
-                float value = Mininum + fOffetset * (Maxinum - Mininum - LargeChange);
+                float fOffset = (float)moThumbTop / nValidHeight;
+                float value = Mininum + fOffset * (Maxinum - Mininum - LargeChange);
                 this.value = (int)value;
                 if (ValueChange != null)
                 {
