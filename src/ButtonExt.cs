@@ -47,7 +47,7 @@ namespace AlvaLix.WinFormControl
         {
             
             add { buttonClick += value; }
-            remove { buttonClick = (EventHandler)Delegate.Remove(buttonClick, value); }
+            remove { buttonClick -= value; }
         }
 
 
@@ -101,7 +101,7 @@ namespace AlvaLix.WinFormControl
             InitializeComponent();
             this.resourceImages = new Image[] { mouseLeaveImg, mouseEnterImg };
             // Replaces the designer's background with the mouse-leave image so both start in step.
-            this.BackgroundImage = mouseLeaveImg == null ? null : mouseLeaveImg;
+            this.BackgroundImage = mouseLeaveImg;
             // Clicks on the caption would otherwise be swallowed by the label and never reach
             // ButtonClick.
             this.label1.Click += new EventHandler(this.label1_Click);
