@@ -86,7 +86,7 @@ namespace AlvaLix.WinFormControl
                 // With a blank area code no dash is added; both parts are trimmed.
                 if (areaCodeTextBox.Text.Trim().Length > 0)
                 {
-                    this.telephoneNumber = areaCodeTextBox.Text.Trim() + "-" + numberTextBox.Text.Trim();
+                    this.telephoneNumber = areaCodeTextBox.Text.Trim() + SEPARATOR_SYMBOL + numberTextBox.Text.Trim();
                 }
                 else
                 {
@@ -134,7 +134,7 @@ namespace AlvaLix.WinFormControl
             // An empty value clears both boxes.
             if (telephoneNumber != null)
             {
-                int index = telephoneNumber.IndexOf("-");
+                int index = telephoneNumber.IndexOf(SEPARATOR_SYMBOL);
                 // Only the first dash splits: "010-1234-5678" gives "010" and "1234-5678". No
                 // dash, or a leading dash, puts the whole string in the number box.
                 if (index > 0)
