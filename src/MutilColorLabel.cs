@@ -108,11 +108,11 @@ namespace AlvaLix.WinFormControl
             //获取文本长度
             SizeF text_size = g.MeasureString(this.Text, this.Font);
             //计算文本行数
-            int drawLine = Convert.ToInt16(text_size.Width / this.Width) + 1;
+            int lineCount = Convert.ToInt16(text_size.Width / this.Width) + 1;
             //重设控件高度
-            this.Height = Convert.ToInt16((text_size.Height + lineDistance) * drawLine);
+            this.Height = Convert.ToInt16((text_size.Height + lineDistance) * lineCount);
             //重画时的高度增量
-            float y_ = text_size.Height + lineDistance;
+            float lineHeight = text_size.Height + lineDistance;
 
             //关闭自动调整
             this.AutoSize = false;
@@ -126,7 +126,7 @@ namespace AlvaLix.WinFormControl
             //字符串显示格式
             StringFormat sf = new StringFormat();
             //重查找时每一步的增量
-            int splitIndex_ = 1;
+            int splitIndex = 1;
 
             //是否存在需要高亮的文本
             bool hasHighText = false;
@@ -137,8 +137,8 @@ namespace AlvaLix.WinFormControl
             //绘制高亮文字用的笔刷
             Brush highBrush = new SolidBrush(this.drawColor);
 
-            //最后一个高亮文字的长度，由于屏幕宽度不够一个字符，导致后面文字重绘时第一个字为高亮文字由于计数混乱导致布局错误
-            SizeF last = SizeF.Empty;
+            //一个完整高亮文字的尺寸
+            SizeF highStringSize = SizeF.Empty;
 
             if (highString == null || highString.Length == 0)
             {
@@ -152,7 +152,7 @@ namespace AlvaLix.WinFormControl
                 sonString.AddRange(this.Text.Split(new string[] { highString }, StringSplitOptions.None));
                 // Width of one whole highlight, reused for every full occurrence's hit rectangle
                 // and x advance.
-                last = g.MeasureString(highString, this.Font);
+                highStringSize = g.MeasureString(highString, this.Font);
             }
 
 
@@ -163,7 +163,7 @@ namespace AlvaLix.WinFormControl
             string lastLineStr = "";
 
             //循环计算每一行的数据
-            for (int i = 0; i < drawLine; i++)
+            for (int i = 0; i < lineCount; i++)
             {
                 //每次的X坐标都是固定的
                 x = 0;
@@ -176,7 +176,7 @@ namespace AlvaLix.WinFormControl
 
                 //循环确定控件可以显示的字符个数
                 int j = 0;
-                // Finds where to break: splitIndex_ = j when j characters fit and j + 1 do not. If
+                // Finds where to break: splitIndex = j when j characters fit and j + 1 do not. If
                 // the rest fits, j reaches text.Length and this is the last line.
                 for (; j < text.Length; j++)
                 {
@@ -193,8 +193,8 @@ namespace AlvaLix.WinFormControl
                         if (fullSize.Width > this.Width)
                         {
                             //记录分割位置
-                            splitIndex_ = j;
-                            // If not even one character fits, splitIndex_ is 0; that line is then
+                            splitIndex = j;
+                            // If not even one character fits, splitIndex is 0; that line is then
                             // empty and the text does not shrink.
                             break;
                         }
@@ -218,8 +218,8 @@ namespace AlvaLix.WinFormControl
                         if (halfText.IndexOf(highString) == 0)
                         {
                             g.DrawString(highString, this.Font, highBrush, x, y, sf);
-                            highStrRect.Add(new RectangleF(x, y, last.Width, y_));
-                            x += last.Width;
+                            highStrRect.Add(new RectangleF(x, y, highStringSize.Width, lineHeight));
+                            x += highStringSize.Width;
                             sum += highString.Length;
                             // At the start of the text the empty piece split off before this highlight
                             // is dropped, or the loop below draws the highlight again. A highlight cut
@@ -234,7 +234,7 @@ namespace AlvaLix.WinFormControl
                             {
                                 SizeF high = g.MeasureString(lastLineStr, this.Font);
                                 g.DrawString(lastLineStr, this.Font, highBrush, x, y, sf);
-                                highStrRect.Add(new RectangleF(x, y, high.Width, y_));
+                                highStrRect.Add(new RectangleF(x, y, high.Width, lineHeight));
 
                                 x += high.Width;
                                 sum += lastLineStr.Length;
@@ -269,8 +269,8 @@ namespace AlvaLix.WinFormControl
                                 if (sonString.Count > 0 || halfText.LastIndexOf(highString) + highString.Length >= halfText.Length - 1)
                                 {
                                     g.DrawString(highString, this.Font, highBrush, x, y);
-                                    highStrRect.Add(new RectangleF(x, y, last.Width, y_));
-                                    x += last.Width;
+                                    highStrRect.Add(new RectangleF(x, y, highStringSize.Width, lineHeight));
+                                    x += highStringSize.Width;
                                     sum += highString.Length;
                                 }
                             }
@@ -281,8 +281,8 @@ namespace AlvaLix.WinFormControl
                 }
                 else
                 {
-                    string halfText = text.Substring(0, splitIndex_);
-                    text = text.Substring(splitIndex_);
+                    string halfText = text.Substring(0, splitIndex);
+                    text = text.Substring(splitIndex);
                     if (!hasHighText)
                     {
                         g.DrawString(halfText, font, sb, x, y, sf);
@@ -292,9 +292,9 @@ namespace AlvaLix.WinFormControl
                         if (halfText.IndexOf(highString) == 0)
                         {
                             g.DrawString(highString, this.Font, highBrush, x, y, sf);
-                            highStrRect.Add(new RectangleF(x, y, last.Width, y_));
+                            highStrRect.Add(new RectangleF(x, y, highStringSize.Width, lineHeight));
 
-                            x += last.Width;
+                            x += highStringSize.Width;
                             sum += highString.Length;
                             if (string.IsNullOrEmpty(lastLineStr)) sonString.RemoveAt(0);
                             lastLineStr = string.Empty;
@@ -305,7 +305,7 @@ namespace AlvaLix.WinFormControl
                             {
                                 SizeF high = g.MeasureString(lastLineStr, this.Font);
                                 g.DrawString(lastLineStr, this.Font, highBrush, x, y, sf);
-                                highStrRect.Add(new RectangleF(x, y, high.Width, y_));
+                                highStrRect.Add(new RectangleF(x, y, high.Width, lineHeight));
 
                                 x += high.Width;
                                 sum += lastLineStr.Length;
@@ -340,7 +340,7 @@ namespace AlvaLix.WinFormControl
                                 if (sum + highString.Length > halfText.Length)
                                 {
                                     g.DrawString(highString.Substring(0, halfText.Length - sum), this.Font, highBrush, x, y);
-                                    highStrRect.Add(new RectangleF(x, y, g.MeasureString(highString.Substring(0, halfText.Length - sum), this.Font).Width, y_));
+                                    highStrRect.Add(new RectangleF(x, y, g.MeasureString(highString.Substring(0, halfText.Length - sum), this.Font).Width, lineHeight));
                                     lastLineStr = highString.Substring(halfText.Length - sum);
 
                                     break;
@@ -348,8 +348,8 @@ namespace AlvaLix.WinFormControl
                                 else
                                 {
                                     g.DrawString(highString, this.Font, highBrush, x, y);
-                                    highStrRect.Add(new RectangleF(x, y, last.Width, y_));
-                                    x += last.Width;
+                                    highStrRect.Add(new RectangleF(x, y, highStringSize.Width, lineHeight));
+                                    x += highStringSize.Width;
                                     sum += highString.Length;
                                 }
                             }
