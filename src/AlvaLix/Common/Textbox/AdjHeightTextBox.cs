@@ -56,14 +56,14 @@ namespace AlvaLix.Common.Textbox
         /// <returns></returns>
         private static System.Drawing.Font GetFontForTextBoxHeight(int TextBoxHeight, System.Drawing.Font OriginalFont)
         {
-            float fHeight = (float)TextBoxHeight;
+            float fHeight = TextBoxHeight;
             Font FontToReturn = new Font(OriginalFont.FontFamily, OriginalFont.Size, OriginalFont.Style, GraphicsUnit.Pixel);
 
             //
             //	ignore ridiculous heights like zero and less
             //
-            if (fHeight < (float)8.0)
-                fHeight = (float)8.0;
+            if (fHeight < 8f)
+                fHeight = 8f;
 
             //
             //	Calculate a font size (in points) for a TextBox the height passed in.
@@ -73,7 +73,7 @@ namespace AlvaLix.Common.Textbox
             // Seven pixels of the height are left out, then the rest is scaled by em height over
             // line spacing: height 30, em 2048 and spacing 2355 give 23 * 2048 / 2355, about 20
             // pixels.
-            float fPixelFontSize = ((float)(fHeight - 7) * fEmHeight / fFontLineSpacing);
+            float fPixelFontSize = ((fHeight - 7) * fEmHeight / fFontLineSpacing);
 
             //
             //	Put that font size into the Font object to return.
