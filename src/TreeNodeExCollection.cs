@@ -131,9 +131,8 @@ namespace AlvaLix.WinFormControl
         /// <param name="index">位置</param>
         public void RemoveAt(int index)
         {
-            TreeNodeEx treeNode = null;
             // Looks the node up through owner.Nodes rather than Child.
-            treeNode = this.owner.Nodes[index];
+            TreeNodeEx treeNode = this.owner.Nodes[index];
             if (treeNode != null)
                treeNode.Remove();
         }
