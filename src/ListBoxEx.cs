@@ -84,16 +84,16 @@ namespace AlvaLix.WinFormControl
                 itemBackColor = ((e.Index % 2) == 0 ? _rowBackColor1 : _rowBackColor2);
             }
             //创建画笔
-            using (Brush mybsh = new SolidBrush(itemBackColor))
+            using (Brush brush = new SolidBrush(itemBackColor))
             {
                 //填充背景
-                e.Graphics.FillRectangle(mybsh, e.Bounds);
+                e.Graphics.FillRectangle(brush, e.Bounds);
             }
 
-            using (Brush mybsh = new SolidBrush(Color.Black))
+            using (Brush brush = new SolidBrush(Color.Black))
             {
                 //绘制行内容
-                e.Graphics.DrawString(text, e.Font, mybsh, e.Bounds, StringFormat.GenericDefault);
+                e.Graphics.DrawString(text, e.Font, brush, e.Bounds, StringFormat.GenericDefault);
             }
             e.DrawFocusRectangle();//画线条  
         }
